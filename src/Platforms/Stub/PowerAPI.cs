@@ -1,0 +1,5 @@
+public class PowerAPI
+{
+    public static void SetIdleTimerDisabled (bool enableTimer)
+    {}
+}
