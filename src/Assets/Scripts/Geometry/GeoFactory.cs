@@ -1,4 +1,3 @@
-using FractalPolygons;
 using UnityEngine;
 
 public partial class GeoFactory {

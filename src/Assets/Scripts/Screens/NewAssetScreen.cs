@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Metro;
-using Metro.Unity;
-using NortaTro.UI.Serialization;
 
 public class NewAssetScreen : BlurredInGameScreen
 {

@@ -1,6 +1,3 @@
-using Metro.Maps;
-using Metro.Platform;
-using Metro.Unmanaged;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
