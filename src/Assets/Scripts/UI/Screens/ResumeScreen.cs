@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Debug = Metro.Debug;
 
 public class ResumeScreen : MenuScreen, ILocalized
 {
