@@ -56,6 +56,12 @@ namespace UnityEngine
 			return x * x + y * y;
 		}
 
+		public void Set(float newX, float newY)
+		{
+			x = newX;
+			y = newY;
+		}
+
 		public static float Dot(Vector2 lhs, Vector2 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y;
@@ -388,6 +394,36 @@ namespace UnityEngine
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 
+		public static Color operator +(Color a, Color b)
+		{
+			return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
+		}
+
+		public static Color operator *(Color a, float b)
+		{
+			return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
+		}
+
+		public static Color operator *(float b, Color a)
+		{
+			return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
+		}
+
+		// Approximate, as Unity's: the squared distance of the four components is below 1e-5 squared.
+		public static bool operator ==(Color lhs, Color rhs)
+		{
+			float dr = lhs.r - rhs.r;
+			float dg = lhs.g - rhs.g;
+			float db = lhs.b - rhs.b;
+			float da = lhs.a - rhs.a;
+			return dr * dr + dg * dg + db * db + da * da < 1e-5f * 1e-5f;
+		}
+
+		public static bool operator !=(Color lhs, Color rhs)
+		{
+			return !(lhs == rhs);
+		}
+
 		public static implicit operator Color(Color32 c)
 		{
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
@@ -468,7 +504,7 @@ namespace UnityEngine
 		// Setting a min edge keeps the opposite edge where it was.
 		public float xMin
 		{
-			get { return Math.Min(x, x + width); }
+			get { return x; }
 			set
 			{
 				float oldXMax = xMax;
@@ -479,7 +515,7 @@ namespace UnityEngine
 
 		public float yMin
 		{
-			get { return Math.Min(y, y + height); }
+			get { return y; }
 			set
 			{
 				float oldYMax = yMax;
@@ -490,13 +526,13 @@ namespace UnityEngine
 
 		public float xMax
 		{
-			get { return Math.Max(x, x + width); }
+			get { return x + width; }
 			set { width = value - x; }
 		}
 
 		public float yMax
 		{
-			get { return Math.Max(y, y + height); }
+			get { return y + height; }
 			set { height = value - y; }
 		}
 

@@ -9,13 +9,12 @@ namespace UnityEngine
 		// The audio clock runs with real time.
 		public static double dspTime
 		{
-			get { return Time.realtimeSinceStartup; }
+			get { return Time.realtimeSinceStartupAsDouble; }
 		}
 	}
 
 	public enum TouchScreenKeyboardType
 	{
-		Default = 0,
 		EmailAddress = 7
 	}
 

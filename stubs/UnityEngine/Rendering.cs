@@ -143,8 +143,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; set; }
+		public int height { get; set; }
 	}
 
 	// Keeps a real pixel array (bottom row first, as Unity's) that reads and writes go through.
