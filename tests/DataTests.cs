@@ -1,0 +1,35 @@
+using Xunit;
+
+// The game's data loads through its own loaders from the files shipped in src/Resources.
+public class DataTests
+{
+	[Fact]
+	public void TrainsLoadFromTheShippedData()
+	{
+		TrainDefinition standard = TrainDatabase.Instance["default"];
+		Assert.Same(standard, TrainDatabase.Instance.DefaultTrain);
+		Assert.Equal(6, standard.Capacity);
+		LocomotiveDefinition locomotive = standard.GetLocomotiveDefinition(AssetType.Locomotive);
+		Assert.True(locomotive.Speed > 0.0f && locomotive.Acceleration > 0.0f);
+		Assert.Equal(6, locomotive.Capacity);
+		Assert.Equal(4, standard.GetLocomotiveDefinition(AssetType.Tram).Capacity);
+
+		// The small train has its own locomotive and falls back on the default train's Shinkansen.
+		TrainDefinition small = TrainDatabase.Instance["small"];
+		Assert.Equal(4, small.GetLocomotiveDefinition(AssetType.Locomotive).Capacity);
+		Assert.Same(standard.GetLocomotiveDefinition(AssetType.Shinkansen), small.GetLocomotiveDefinition(AssetType.Shinkansen));
+	}
+
+	[Fact]
+	public void TutorialScenarioLoadsFromTheShippedData()
+	{
+		ScenarioDatabase.Instance.Load();
+		ScenarioDefinition tutorial = ScenarioDatabase.Instance["tutorial"];
+		Assert.Equal(19, tutorial.Events.Count);
+		ScenarioEvent spawn = tutorial.Events[4];
+		Assert.Equal(ScenarioEventType.SPAWN_STATION, spawn.Type);
+		Assert.Equal(StationType.CIRCLE, spawn.StationType);
+		Assert.Equal(-120.0f, spawn.Position.x);
+		Assert.Equal(ScenarioEventType.TUTORIAL_COMPLETE, tutorial.Events[18].Type);
+	}
+}
