@@ -419,7 +419,7 @@ public class FNode
 		}
 	}
 
-	internal void HandleRemovedFromContainer()
+	public virtual void HandleRemovedFromContainer()
 	{
 		_container = null;
 		MarkMatrixDirty();
