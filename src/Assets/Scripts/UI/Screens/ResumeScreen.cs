@@ -466,7 +466,7 @@ public class ResumeScreen : MenuScreen, ILocalized
 
     public override void HandleGameArchivesChanged()
     {
-        if (this.Menu.Option == MenuOption.Resume)
+        if (this.Menu.Option == MenuOption.ResumeFromNetwork)
         {
             this.hotloadArchives = true;
         }

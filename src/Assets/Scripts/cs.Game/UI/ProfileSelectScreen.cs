@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UI;
-using UI.Layout;
 using UnityEngine;
 
 /// <summary>

@@ -1139,7 +1139,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
 
     private void OnMode(Button button, FTouch touch)
     {
-        Menu.Option = MenuOption.Mode;
+        Menu.Option = MenuOption.Modes;
     }
 
     private void OnCityScreen(Button button, FTouch touch)
@@ -1147,7 +1147,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         Menu.Option = MenuOption.City;
 
         // reset the background line on cityscreen
-        MenuScreen cityScreen = Menu.GetScreen(MenuOption.Mode);
+        MenuScreen cityScreen = Menu.GetScreen(MenuOption.Modes);
         if (null != cityScreen)
         {
             ((ModeScreen)cityScreen).ResetModeLine();
@@ -1248,7 +1248,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
     {
         Profile.Instance.SetTipRequired(AchievementModeIconTip.Type, false);
         achievementButtonBounceTimer = -1f;
-        MenuScreen achievementScreen = Menu.GetScreen(MenuOption.Achievement);
+        MenuScreen achievementScreen = Menu.GetScreen(MenuOption.Achievements);
         if (null == selection || null == achievementScreen)
         {
             return;
@@ -1259,7 +1259,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         }
 
         (achievementScreen as AchievementScreen).City = selection.City;
-        Menu.Option = MenuOption.Achievement;
+        Menu.Option = MenuOption.Achievements;
     }
 
     private void OnVisitUgc(Button button, FTouch touch)
