@@ -1,0 +1,6 @@
+// Left or right (FAQInfoPanel's page drags).
+public enum BooleanDirection
+{
+	Left,
+	Right
+}

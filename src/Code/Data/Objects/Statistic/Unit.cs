@@ -1,0 +1,6 @@
+// The unit a statistic is shown in.
+public enum Unit
+{
+	OTHER,
+	TIME
+}

@@ -1,0 +1,7 @@
+// Why a game was archived (Game.CreateArchive).
+public enum GameArchiveMotive
+{
+	PlayerQuit,
+	AppDeactivated,
+	DiagnosticsReport
+}
