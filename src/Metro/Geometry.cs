@@ -5,8 +5,7 @@ namespace Metro
 {
 	// The plane geometry of the map: distances to segments, intersections of segments, lines and circles, the
 	// outlines of extruded paths, and the triangulation and clipping of polygons.
-	// (Some callers name it Metro.Geometry, others plain Geometry: see the global Geometry beside this file.)
-	public class Geometry
+	public static class Geometry
 	{
 		// The intersections of a circle with a line segment, in order along the segment (at most two).
 		public struct CircleLineIntersection
