@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GeoFactory
+public partial class GeoFactory
 {
     private const float SHORT_MARK_LENGTH = 0.2083f;
     private const float LONG_MARK_LENGTH = 0.26f;
@@ -14,12 +14,6 @@ public class GeoFactory
 
     private FGeo[] toggleOffGeo = new FGeo[2];
     private FGeo[] toggleOnGeo = new FGeo[2];
-
-    public static GeoFactory Instance {
-        get {
-            return Main.Instance.GeoFactory;
-        }
-    }
 
     public FContainer GetToggleOff(float size, Color32 fillColor, Color32 buttonColor)
     {

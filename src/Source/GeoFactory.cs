@@ -11,7 +11,7 @@ using UnityEngine;
 /// Simply add a method to reference geometry by name and instantiate the
 /// geometry when requested. Subsequent requests will result in references to the cached geometry.
 /// </summary>
-public class GeoFactory
+public partial class GeoFactory
 {
 	private FGeo emailGeo;
 	private FGeo dpcGeo;
@@ -344,8 +344,6 @@ public class GeoFactory
 			color = fillColor
 		};
 	}
-
-	public static GeoFactory Instance { get; } = new GeoFactory();
 
 	/// <summary>
 	/// GetEmail returns a new FInstancedGeoSprite that references the cached email envelope geometry,

@@ -36,7 +36,7 @@ public partial class GeoFactory
         float angleDelta = Mathf.PI * 2f / spikeCount;
         float angleTotal = 0;
 
-        Color32 fillColor = Constants.BLACK;
+        Color32 fillColor = UI.Constants.BLACK;
 
         FPath path;
         path = new FPath(false);
@@ -179,7 +179,7 @@ public partial class GeoFactory
             passengerGeo.Build();
         }
 
-        return new FInstancedGeoSprite(passengerGeo, partitionId, layer, FInstancedGeoShader.Standard){ scale = size, color = Constants.BLACK.GetColor(theme) };
+        return new FInstancedGeoSprite(passengerGeo, partitionId, layer, FInstancedGeoShader.Standard){ scale = size, color = UI.Constants.BLACK.GetColor(theme) };
     }
 
     public FInstancedGeoSprite GetArrow(float size, CardinalDirection direction, Color32 fillColor, int partitionId, int layer = 0)
@@ -252,7 +252,7 @@ public partial class GeoFactory
         FGeoSprite outline = new FGeoSprite(path.Stroke(new FSolidBrush(2.5f), FStrokePosition.INNER, true), Main.Instance.Scene.MenuGeoPartitionId, layer);
         result.AddChild(outline);
 
-        FGeoSprite arrow = GeoFactory.Instance.GetTick(size, Constants.BLACK.GetColor(theme), Main.Instance.Scene.MenuDetailPartitionId, layer);
+        FGeoSprite arrow = GeoFactory.Instance.GetTick(size, UI.Constants.BLACK.GetColor(theme), Main.Instance.Scene.MenuDetailPartitionId, layer);
         result.AddChild(arrow);
 
         return result;
@@ -326,7 +326,7 @@ public partial class GeoFactory
         FGeoSprite background = new FGeoSprite(path.Fill(FFillType.TriangleFanMidpoint, null, true), Main.Instance.Scene.MenuGeoPartitionId, layer);
         result.AddChild(background);
 
-        FInstancedGeoSprite arrow = GeoFactory.Instance.GetCross(size, Constants.WHITE.GetColor(theme), Main.Instance.Scene.MenuDetailPartitionId, layer);
+        FInstancedGeoSprite arrow = GeoFactory.Instance.GetCross(size, UI.Constants.WHITE.GetColor(theme), Main.Instance.Scene.MenuDetailPartitionId, layer);
         result.AddChild(arrow);
 
         return result;

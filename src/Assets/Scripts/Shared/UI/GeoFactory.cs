@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GeoFactory {
+public partial class GeoFactory {
 
     #region Instance
     private static GeoFactory instance;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GeoFactory
+public partial class GeoFactory
 {
     private FPath BuildStationPath(StationType type, float size, bool isPeep = false)
     {
