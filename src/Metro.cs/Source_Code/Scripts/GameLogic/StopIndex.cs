@@ -1,7 +1,7 @@
-// The two ends of a link (Link.stops[(int)StopIndex.X]).
-public enum StopIndex
+// The two ends of a link, as indexes into its stops (Link.stops[StopIndex.X]); callers use them as ints.
+public static class StopIndex
 {
-	START,
-	END,
-	COUNT
+	public const int START = 0;
+	public const int END = 1;
+	public const int COUNT = 2;
 }

@@ -1,9 +1,9 @@
-// The life of a railcar: PENDING while placed but not yet running, ACTIVE (NORMAL) while in service, MOTHBALLED while
-// being taken out of service.
+// The life of a railcar: ACTIVE (NORMAL) while in service, the state a new railcar starts in; PENDING while placed
+// but not yet running; MOTHBALLED while being taken out of service.
 public enum RailcarState
 {
-	PENDING,
 	ACTIVE,
 	NORMAL = ACTIVE,
+	PENDING,
 	MOTHBALLED
 }
