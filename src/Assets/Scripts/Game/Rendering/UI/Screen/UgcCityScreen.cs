@@ -632,7 +632,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
             modeButton.IsNewIndicatorVisible = false;
         }
 
-        if (!Main.IsExpo && Platform.Instance.LeaderboardState != LeaderboardState.Disabled)
+        if (!Main.IsExpo && Platform.Instance.LeaderboardState != PlatformLeaderboardState.NotSupported)
         {
             if (leaderboardButton.container == null)
             {

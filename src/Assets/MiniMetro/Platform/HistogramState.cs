@@ -1,0 +1,10 @@
+/// <summary>
+/// Where a leaderboard's histogram of scores stands.
+/// </summary>
+public enum HistogramState
+{
+	NotReady,
+	Loading,
+	Ready,
+	Error
+}

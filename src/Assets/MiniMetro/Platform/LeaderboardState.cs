@@ -1,0 +1,10 @@
+/// <summary>
+/// Where a leaderboard's download stands.
+/// </summary>
+public enum LeaderboardState
+{
+	Waiting,
+	Loading,
+	Ready,
+	Error
+}
