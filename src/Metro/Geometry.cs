@@ -29,10 +29,6 @@ namespace Metro
 
 		private const float Epsilon = 1e-6f;
 
-		protected Geometry()
-		{
-		}
-
 		// The perpendicular of a direction (the same quarter turn as LineSegment.Normal).
 		public static Vector2 Bisector(Vector2 direction)
 		{
