@@ -813,9 +813,9 @@ public class ResumeScreen : MenuScreen, ILocalized
         AudioSystem.Instance.ScheduleEvent(AudioEvent.CreateEvent(
             dspTime: AudioSystem.Instance.DspTime,
             type: AudioEventType.StartGame,
-            timestamp: this.Menu.City.City.Clock,
+            clock: this.Menu.City.City.Clock,
             duration: 0.5f,
-            amplitude: 1f));
+            gain: 1f));
     }
 
     private void OnCity(UI.Button button, FTouch touch)
