@@ -149,7 +149,7 @@ public class NewAssetScreen : BlurredInGameScreen
 		if (subjectGame.ForcedAssets != null)
 		{
 			List<AssetType> forcedUpgrades = subjectGame.ForcedAssets;
-			fixedAssetChoices = new List<Metro.UpgradeDefinition>();
+			fixedAssetChoices = new List<UpgradeDefinition>();
 
 			for (int i = 0; i < forcedUpgrades.Count; i++)
 			{
