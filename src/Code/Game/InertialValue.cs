@@ -9,6 +9,8 @@ public class InertialValue
 	private const float SpringRate = 12.0f;
 	// A spring ends (snapping to its target) when it is this close, relative to the elasticity.
 	private const float SpringTolerance = 0.001f;
+	// How many of the player's latest moves AverageVelocity averages.
+	private const int VelocitySampleCount = 5;
 
 	private enum SpringMode
 	{
@@ -24,6 +26,10 @@ public class InertialValue
 	private float rawValue;
 	private float springTarget;
 	private SpringMode springMode = SpringMode.None;
+	// The last changes the player made to the raw value (a ring), for AverageVelocity.
+	private float[] moves = new float[VelocitySampleCount];
+	private int moveCount;
+	private int nextMove;
 
 	public InertialValue(float min, float max, float elasticity)
 	{
@@ -66,7 +72,25 @@ public class InertialValue
 		}
 		set
 		{
+			moves[nextMove] = value - rawValue;
+			nextMove = (nextMove + 1) % VelocitySampleCount;
+			moveCount = Mathf.Min(moveCount + 1, VelocitySampleCount);
 			rawValue = value;
+		}
+	}
+
+	// How far the player moved the value per move, on average over the latest moves since it was taken hold of
+	// (positive towards Max).
+	public float AverageVelocity
+	{
+		get
+		{
+			float sum = 0.0f;
+			for (int i = 0; i < moveCount; i++)
+			{
+				sum += moves[i];
+			}
+			return moveCount == 0 ? 0.0f : sum / moveCount;
 		}
 	}
 
@@ -117,6 +141,8 @@ public class InertialValue
 	public void Hold()
 	{
 		springMode = SpringMode.None;
+		moveCount = 0;
+		nextMove = 0;
 	}
 
 	public void SpringTo(float target)

@@ -95,7 +95,14 @@ public struct LineSegment
 		return Vector2.Dot(point - start, delta) / sqrLength;
 	}
 
-	public override string ToString()
+	// The distance from the point to the nearest point of the segment.
+	public float GetDistance(Vector2 point)
+	{
+		float t = Mathf.Clamp01(GetParametricCoordinate(point));
+		return (point - (start + (end - start) * t)).magnitude;
+	}
+
+		public override string ToString()
 	{
 		return IsNull ? "[LineSegment: Null]" : string.Format("[LineSegment: Start={0}, End={1}]", start, end);
 	}

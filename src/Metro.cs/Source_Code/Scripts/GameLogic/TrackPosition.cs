@@ -44,6 +44,12 @@ public struct TrackPosition
 		get { return track == null ? null : track.Link; }
 	}
 
+	// The metro line whose rails the position is on.
+	public Line Line
+	{
+		get { return track == null ? null : track.Link.Line; }
+	}
+
 	// The distance along the rails from the start of the link's first track.
 	public float LinkDistance
 	{

@@ -1132,7 +1132,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
             cityButtons[i].IsEnabled = false;
         }
 
-        Menu.StartGame(new Game(Profile.Instance.GameMode, null, new City(selection.City)));
+        Menu.StartGame(new Game(Profile.Instance.GameMode, null, new City(selection.City, null), null));
         AudioSystem.Instance.ScheduleEvent(AudioEvent.CreateEvent(AudioSystem.Instance.DspTime, AudioEventType.StartGame,
             Menu.City.City.Clock));
     }
