@@ -238,6 +238,11 @@ public static class JSON
 
 		public int Count { get { return values.Count; } }
 
+		public object this[int index]
+		{
+			get { return values[index]; }
+		}
+
 		public string GetString(int index, string defaultValue = null)
 		{
 			return ToText(values[index], defaultValue);

@@ -7,7 +7,7 @@ using UnityEngine;
 /// announces the pulses of the music, one per game hour (0.8333 s of game time, so 0.8333 s of real time at the
 /// single speed), PulseLatency ahead of the DSP time at which they sound: listeners of SignalPulse schedule their game
 /// events against them. The pulse rate follows the time scale the game schedules, from the next pulse on. Scheduled
-/// audio events are held until their DSP time while the system runs.
+/// audio events are held until their DSP time while the system runs, then handed to the audio modules.
 /// </summary>
 public partial class AudioSystem
 {
@@ -87,7 +87,7 @@ public partial class AudioSystem
 			}
 		}
 
-		scheduledEvents.RemoveAll(audioEvent => audioEvent.DspTime <= dspTime);
+		DispatchEvents(dspTime);
 	}
 
 	/// <summary>
