@@ -80,6 +80,22 @@ public class Locale
 		return number.ToString("N0", CultureInfo.InvariantCulture);
 	}
 
+	// A date, a time of day, and both, as shown beside a saved game or profile.
+	public string FormatDate(DateTime date)
+	{
+		return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+	}
+
+	public string FormatTime(DateTime time)
+	{
+		return time.ToString("HH:mm", CultureInfo.InvariantCulture);
+	}
+
+	public string FormatDateTime(DateTime dateTime)
+	{
+		return FormatDate(dateTime) + " " + FormatTime(dateTime);
+	}
+
 	public StringKey FormatMinutes(int minutes)
 	{
 		if (minutes >= 60)

@@ -25,4 +25,10 @@ public struct LocalizedString
 	{
 		return localString;
 	}
+
+	// Its callers hand a localized text to what takes a plain string (an FLabel's text, a string variable).
+	public static implicit operator string(LocalizedString text)
+	{
+		return text.localString;
+	}
 }

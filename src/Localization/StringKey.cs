@@ -37,6 +37,17 @@ public struct StringKey
 		return new StringKey(id);
 	}
 
+	// Two keys are the same text when they name the same id, count and parameters.
+	public static bool operator ==(StringKey a, StringKey b)
+	{
+		return a.id == b.id && a.count == b.count && a.parameters == b.parameters;
+	}
+
+	public static bool operator !=(StringKey a, StringKey b)
+	{
+		return !(a == b);
+	}
+
 	public override string ToString()
 	{
 		return string.Format("[StringKey: {0}, count={1}]", id, count);

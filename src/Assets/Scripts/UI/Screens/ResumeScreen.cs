@@ -123,7 +123,7 @@ public class ResumeScreen : MenuScreen, ILocalized
 
         this.UpdateMetadataLabels();
 
-        this.deleteButton = new UI.IconCircleButton(this.theme, UI.Icon.Type.DELETE_RUBBISH_BIN, this.iconColor, this.buttonContext, drawShadow: true, radialSegments: 0, arcPercentage: 1f, directionality: 2.2f);
+        this.deleteButton = new UI.IconCircleButton(this.theme, UI.Icon.Type.DELETE_RUBBISH_BIN, this.iconColor, this.buttonContext, true, 0, 1f, 2.2f);
         this.deleteButton.SetPosition(rightToLeft ? DeleteButtonPositionRight : DeleteButtonPosition);
         this.deleteButton.scale = DeleteButtonScale;
         this.deleteButton.Color = UI.Constants.BLACK;

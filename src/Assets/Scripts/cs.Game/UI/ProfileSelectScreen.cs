@@ -214,16 +214,16 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
 
         Locale currentLocale = LocaleDatabase.Instance.CurrentLocale;
 
-        textColor = new CircadianColor(Constants.BLACK.DayColor, Constants.BLACK.NightColor);
-        backgroundColor = new CircadianColor(Constants.CITY_BACKGROUND.DayColor, Constants.CITY_BACKGROUND.NightColor);
-        iconColor = new CircadianColor(Constants.WHITE.DayColor, Constants.WHITE.NightColor);
+        textColor = new CircadianColor(UI.Constants.BLACK.DayColor, UI.Constants.BLACK.NightColor);
+        backgroundColor = new CircadianColor(UI.Constants.CITY_BACKGROUND.DayColor, UI.Constants.CITY_BACKGROUND.NightColor);
+        iconColor = new CircadianColor(UI.Constants.WHITE.DayColor, UI.Constants.WHITE.NightColor);
 
         Scale = 0.65f;
         Rotation = 45f;
 
         highlightRectangle = new FInstancedGeoSprite(GeoFactory.Instance.UnitSquare,
             Main.Instance.Scene.MenuBackgroundPartitionId, 0, FInstancedGeoShader.Standard);
-        highlightRectangle.color = Constants.CITY_BACKGROUND;
+        highlightRectangle.color = UI.Constants.CITY_BACKGROUND;
         highlightRectangle.scaleX = HighlightDimensions.x;
         highlightRectangle.scaleY = HighlightDimensions.y;
         highlightRectangle.x = HighlightPosition.x;
@@ -259,14 +259,14 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
         editButton = new IconCircleButton(theme, Icon.Type.EDIT, iconColor, buttonContext, true, 0, 1, 2.2f);
         editButton.SetPosition(ProfileButtonPosition - ProfileButtonOffset);
         editButton.scale = ProfileButtonScale;
-        editButton.Color = Constants.BLACK;
+        editButton.Color = UI.Constants.BLACK;
         editButton.SignalPress += OnEdit;
         infoPanel.AddChild(editButton);
 
         deleteButton = new IconCircleButton(theme, Icon.Type.DELETE_RUBBISH_BIN, iconColor, buttonContext, true, 0, 1, 2.2f);
         deleteButton.SetPosition(ProfileButtonPosition);
         deleteButton.scale = ProfileButtonScale;
-        deleteButton.Color = Constants.BLACK;
+        deleteButton.Color = UI.Constants.BLACK;
         deleteButton.SignalPress += OnDelete;
         infoPanel.AddChild(deleteButton);
 
@@ -276,19 +276,19 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
 
         ButtonFlags buttonFlags = GetButtonFlags(ButtonFlags.MEDIUM);
 
-        loginButton = playPanel.AddButton(StringId.AAK_LOGIN, buttonFlags, new Icon(this.theme, CardinalDirection.SOUTH, Constants.BLACK),
+        loginButton = playPanel.AddButton(StringId.AAK_LOGIN, buttonFlags, new Icon(this.theme, CardinalDirection.SOUTH, UI.Constants.BLACK),
             OnSelect, 1.0f, KeyCode.Return, 0, true);
         loginButton.AudioProfile = UIAudioProfile.StartGame;
         loginButton.SignalMouseIn += OnButtonOver;
         loginButton.SignalMouseOut += OnButtonOut;
-        loginButton.TouchPriorityOverride = Constants.HIGH_TOUCH_PRIORITY;
+        loginButton.TouchPriorityOverride = UI.Constants.HIGH_TOUCH_PRIORITY;
 
-        createButton = playPanel.AddButton(StringId.AAK_CREATE_PROFILE, buttonFlags, new Icon(this.theme, CardinalDirection.EAST, Constants.BLACK),
+        createButton = playPanel.AddButton(StringId.AAK_CREATE_PROFILE, buttonFlags, new Icon(this.theme, CardinalDirection.EAST, UI.Constants.BLACK),
             OnSelect, 1.0f, KeyCode.Return, 0, false);
         createButton.AudioProfile = UIAudioProfile.StartGame;
         createButton.SignalMouseIn += OnButtonOver;
         createButton.SignalMouseOut += OnButtonOut;
-        createButton.TouchPriorityOverride = Constants.HIGH_TOUCH_PRIORITY;
+        createButton.TouchPriorityOverride = UI.Constants.HIGH_TOUCH_PRIORITY;
 
         Vector2 ageRatingPosition = new Vector2(-100f, Futile.screen.height - 200f) / Main.Instance.AspectScale;
         Rect ageRatingHitbox = new Rect(ageRatingPosition, AgeRatingButtonSize);
@@ -299,11 +299,11 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
         isbnPanel = new Panel(this.theme);
 
         Locale chineseLocale = LocaleDatabase.Instance.GetLocale("zh_CN");
-        isbnWarning = new Label(this.theme, chineseLocale.GetString(StringId.AAK_ISBN_WARNING), isbnWarningFont, Constants.BLACK, TextJustification.Center, -1,
+        isbnWarning = new Label(this.theme, chineseLocale.GetString(StringId.AAK_ISBN_WARNING), isbnWarningFont, UI.Constants.BLACK, TextJustification.Center, -1,
             Main.Instance.Scene.MenuDetailPartitionId);
         isbnPanel.AddLabel(isbnWarning);
 
-        isbnInfo = new Label(this.theme, chineseLocale.GetString(StringId.AAK_ISBN_INFO), isbnInfoFont, Constants.BLACK, TextJustification.Left, -1,
+        isbnInfo = new Label(this.theme, chineseLocale.GetString(StringId.AAK_ISBN_INFO), isbnInfoFont, UI.Constants.BLACK, TextJustification.Left, -1,
             Main.Instance.Scene.MenuDetailPartitionId);
         isbnInfo.anchorX = 0f;
         isbnPanel.AddLabel(isbnInfo, IsbnInfoPosition);
@@ -338,7 +338,7 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
 
         Label ageRatingHeading = new Label(Theme,
             chineseLocale.GetString(StringId.AAK_AGE_NOTICE_HEADING),
-            ageRatingHeadingFont, Constants.BLACK, TextJustification.Center, -1,
+            ageRatingHeadingFont, UI.Constants.BLACK, TextJustification.Center, -1,
             Main.Instance.Scene.MenuDetailPartitionId, 1, null);
         ageRatingHeading.anchorX = 0.5f;
         popup.AddLabel(ageRatingHeading, new Vector2(AgeRatingPopupWidth * 0.5f, 220f));
@@ -490,12 +490,12 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
             blend = closestCityButton.AlphaScale;
         }
 
-        CircadianColor.LerpInto(textColor, Constants.BLACK, Constants.ALTERNATE_CITY_WHITE, blend);
-        CircadianColor.LerpInto(backgroundColor, Constants.CITY_BACKGROUND, Constants.ALTERNATE_CITY_BACKGROUND, blend);
-        CircadianColor.LerpInto(iconColor, Constants.WHITE, Constants.BLACK, blend);
+        CircadianColor.LerpInto(textColor, UI.Constants.BLACK, UI.Constants.ALTERNATE_CITY_WHITE, blend);
+        CircadianColor.LerpInto(backgroundColor, UI.Constants.CITY_BACKGROUND, UI.Constants.ALTERNATE_CITY_BACKGROUND, blend);
+        CircadianColor.LerpInto(iconColor, UI.Constants.WHITE, UI.Constants.BLACK, blend);
 
         highlightRectangle.color = backgroundColor;
-        editButton.SetColor(Color32.Lerp(Constants.BLACK, Constants.ALTERNATE_CITY_WHITE, blend), false);
+        editButton.SetColor(Color32.Lerp(UI.Constants.BLACK, UI.Constants.ALTERNATE_CITY_WHITE, blend), false);
         editButton.UpdateIconColor();
 
         if (selection != null && !selection.IsLocked)
@@ -799,19 +799,19 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
     public override void HandleThemeChanged(Theme theme)
     {
         base.HandleThemeChanged(theme);
-        highlightRectangle.color = Constants.LIGHT_BEIGE.GetColor(this.theme);
+        highlightRectangle.color = UI.Constants.LIGHT_BEIGE.GetColor(this.theme);
         lastPlayedHeading.HandleThemeChanged(theme);
         lastPlayedValue.HandleThemeChanged(theme);
         if (editButton != null)
         {
             editButton.HandleThemeChanged(theme);
-            editButton.Color = Constants.BLACK.GetColor(this.theme);
+            editButton.Color = UI.Constants.BLACK.GetColor(this.theme);
         }
 
         if (deleteButton != null)
         {
             deleteButton.HandleThemeChanged(theme);
-            deleteButton.Color = Constants.BLACK.GetColor(this.theme);
+            deleteButton.Color = UI.Constants.BLACK.GetColor(this.theme);
         }
 
         deleteConfirmationPopup?.HandleThemeChanged(theme);

@@ -117,9 +117,9 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
 
     public UgcCityScreen(Menu menu) : base(menu)
     {
-        textColor = new CircadianColor(Constants.BLACK.DayColor, Constants.BLACK.NightColor);
-        backgroundColor = new CircadianColor(Constants.CITY_BACKGROUND.DayColor, Constants.CITY_BACKGROUND.NightColor);
-        iconColor = new CircadianColor(Constants.WHITE.DayColor, Constants.WHITE.NightColor);
+        textColor = new CircadianColor(UI.Constants.BLACK.DayColor, UI.Constants.BLACK.NightColor);
+        backgroundColor = new CircadianColor(UI.Constants.CITY_BACKGROUND.DayColor, UI.Constants.CITY_BACKGROUND.NightColor);
+        iconColor = new CircadianColor(UI.Constants.WHITE.DayColor, UI.Constants.WHITE.NightColor);
 
         Scale = 0.65f;
         Rotation = 45f;
@@ -130,7 +130,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
 
         // Station square
         highlightRectangle = new FInstancedGeoSprite(GeoFactory.Instance.UnitSquare, Main.Instance.Scene.MenuBackgroundPartitionId, 1, FInstancedGeoShader.Standard);
-        highlightRectangle.color = Constants.CITY_BACKGROUND;
+        highlightRectangle.color = UI.Constants.CITY_BACKGROUND;
         highlightRectangle.scaleX = HighlightDimensions.x;
         highlightRectangle.scaleY = HighlightDimensions.y;
         highlightRectangle.x = HighlightPosition.x;
@@ -161,10 +161,10 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
 
         UpdateStatisticsLabels();
 
-        uploadButton = new IconCircleButton(theme, Icon.Type.UPLOAD_UGC, Constants.PERSISTENT_WHITE, buttonContext);
+        uploadButton = new IconCircleButton(theme, Icon.Type.UPLOAD_UGC, UI.Constants.PERSISTENT_WHITE, buttonContext);
         uploadButton.SetPosition(rtl ? UgcButtonPositionRight : UgcButtonPosition);
         uploadButton.scale = LeaderboardButtonScale;
-        uploadButton.Color = Constants.UGC_LOCAL_RED;
+        uploadButton.Color = UI.Constants.UGC_LOCAL_RED;
         uploadButton.SignalPress += OnUploadUgc;
         infoPanel.AddChild(uploadButton);
 
@@ -172,7 +172,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         leaderboardButton.ShortcutKey = KeyCode.UpArrow;
         leaderboardButton.SetPosition(LeaderboardButtonPosition);
         leaderboardButton.scale = LeaderboardButtonScale;
-        leaderboardButton.Color = Constants.BLACK;
+        leaderboardButton.Color = UI.Constants.BLACK;
         leaderboardButton.SignalPress += OnLeaderboard;
         infoPanel.AddChild(leaderboardButton);
 
@@ -180,7 +180,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         achievementButton.ShortcutKey = KeyCode.A;
         achievementButton.SetPosition(AchievementButtonPosition);
         achievementButton.scale = LeaderboardButtonScale;
-        achievementButton.Color = Constants.BLACK;
+        achievementButton.Color = UI.Constants.BLACK;
         achievementButton.SignalPress += OnAchievement;
         infoPanel.AddChild(achievementButton);
         achievementButtonBounceTimer = Profile.Instance.IsTipRequired(AchievementModeIconTip.Type) ? ACHIEVEMENT_BUTTON_BOUNCE_DELAY : -1f;
@@ -191,26 +191,26 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         playPanel = new Panel(theme);
         ButtonFlags buttonFlags = GetButtonFlags(ButtonFlags.MEDIUMLARGE);
 
-        playButton = playPanel.AddButton(StringId.PLAY, buttonFlags, new UI.Icon(theme, CardinalDirection.EAST, Constants.BLACK), OnPlay, keyCode: KeyCode.Return);
+        playButton = playPanel.AddButton(StringId.PLAY, buttonFlags, new UI.Icon(theme, CardinalDirection.EAST, UI.Constants.BLACK), OnPlay, keyCode: KeyCode.Return);
         playButton.AudioProfile = UIAudioProfile.StartGame;
 
         playButton.SignalMouseIn += OnButtonOver;
         playButton.SignalMouseOut += OnButtonOut;
-        playButton.TouchPriorityOverride = Constants.HIGH_TOUCH_PRIORITY;
+        playButton.TouchPriorityOverride = UI.Constants.HIGH_TOUCH_PRIORITY;
 
         if (!Main.IsExpo && !Main.IsRetailDemo)
         {
-            modeButton = playPanel.AddButton(StringId.MODE, buttonFlags, new UI.Icon(theme, CardinalDirection.SOUTH, Constants.BLACK), OnMode, keyCode: KeyCode.DownArrow);
+            modeButton = playPanel.AddButton(StringId.MODE, buttonFlags, new UI.Icon(theme, CardinalDirection.SOUTH, UI.Constants.BLACK), OnMode, keyCode: KeyCode.DownArrow);
             modeButton.SignalMouseIn += OnButtonOver;
             modeButton.SignalMouseOut += OnButtonOut;
-            modeButton.TouchPriorityOverride = Constants.HIGH_TOUCH_PRIORITY;
+            modeButton.TouchPriorityOverride = UI.Constants.HIGH_TOUCH_PRIORITY;
         }
 
         ugcPanel = new Panel(theme);
-        cityScreenButton = ugcPanel.AddButton(StringId.UGC_TO_VANILLA_MENU, buttonFlags, new UI.Icon(theme, CardinalDirection.SOUTH, Constants.BLACK), OnCityScreen);
+        cityScreenButton = ugcPanel.AddButton(StringId.UGC_TO_VANILLA_MENU, buttonFlags, new UI.Icon(theme, CardinalDirection.SOUTH, UI.Constants.BLACK), OnCityScreen);
         cityScreenButton.SignalMouseIn += OnButtonOver;
         cityScreenButton.SignalMouseOut += OnButtonOut;
-        cityScreenButton.TouchPriorityOverride = Constants.HIGH_TOUCH_PRIORITY;
+        cityScreenButton.TouchPriorityOverride = UI.Constants.HIGH_TOUCH_PRIORITY;
 
         // Listen to focus events on back panel as well
         FContainer backButtons = backPanel.GetChildCount() > 0 ? backPanel.GetChildAt(0) as FContainer : null;
@@ -258,9 +258,9 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         // Bottom Left area
         bottomLeftContext = new ButtonContext();
 
-        openFolderButton = new IconCircleButton(theme, Icon.Type.FOLDER, Constants.WHITE, bottomLeftContext);
+        openFolderButton = new IconCircleButton(theme, Icon.Type.FOLDER, UI.Constants.WHITE, bottomLeftContext);
         openFolderButton.scale = LeaderboardButtonScale;
-        openFolderButton.Color = Constants.BLACK;
+        openFolderButton.Color = UI.Constants.BLACK;
         openFolderButton.SignalPress += OnModFolder;
         openFolderButton.SetPosition(new Vector2(
             -(Futile.screen.halfWidth - Screen.MARGIN) / Main.Instance.AspectScale + (uploadButton.Radius * LeaderboardButtonScale),
@@ -271,9 +271,9 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         // Check for UGC support
         if (Platform.Instance.CanUploadUgc)
         {
-            steamButton = new IconCircleButton(theme, Icon.Type.STEAM, Constants.WHITE, bottomLeftContext);
+            steamButton = new IconCircleButton(theme, Icon.Type.STEAM, UI.Constants.WHITE, bottomLeftContext);
             steamButton.scale = LeaderboardButtonScale;
-            steamButton.Color = Constants.BLACK;
+            steamButton.Color = UI.Constants.BLACK;
             steamButton.SignalPress += OnVisitUgc;
             steamButton.SetPosition(
                 openFolderButton.GetPosition() + new Vector2(steamButton.Radius * LeaderboardButtonScale * 2 + Screen.MARGIN, 0));
@@ -415,7 +415,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         if (selection != null && selection.City != null)
         {
             // Colored stripe
-            Color32 stripeColor = Platform.Instance.CanUploadUgc && !selection.City.FromSteam ? Constants.UGC_LOCAL_RED : backgroundColor;
+            Color32 stripeColor = Platform.Instance.CanUploadUgc && !selection.City.FromSteam ? UI.Constants.UGC_LOCAL_RED : backgroundColor;
 
             localCityStripe.color = Color32.Lerp(backgroundColor, stripeColor, selection.DockProgress);
         }
@@ -480,18 +480,18 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
             }
         }
 
-        CircadianColor.LerpInto(textColor, Constants.BLACK, Constants.ALTERNATE_CITY_WHITE, selectionStationAlpha);
-        CircadianColor.LerpInto(backgroundColor, Constants.CITY_BACKGROUND, Constants.ALTERNATE_CITY_BACKGROUND, selectionStationAlpha);
-        CircadianColor.LerpInto(iconColor, Constants.WHITE, Constants.BLACK, selectionStationAlpha);
+        CircadianColor.LerpInto(textColor, UI.Constants.BLACK, UI.Constants.ALTERNATE_CITY_WHITE, selectionStationAlpha);
+        CircadianColor.LerpInto(backgroundColor, UI.Constants.CITY_BACKGROUND, UI.Constants.ALTERNATE_CITY_BACKGROUND, selectionStationAlpha);
+        CircadianColor.LerpInto(iconColor, UI.Constants.WHITE, UI.Constants.BLACK, selectionStationAlpha);
 
         alternateCityButton.Size = selectionScale * 30f;
         alternateCityButton.AlternateColorT = selectionStationAlpha;
         highlightRectangle.color = backgroundColor;
 
-        Color32 iconColorSel = Constants.BLACK;
-        leaderboardButton.SetColor(Color32.Lerp(iconColorSel, Constants.ALTERNATE_CITY_WHITE, selectionStationAlpha), false);
+        Color32 iconColorSel = UI.Constants.BLACK;
+        leaderboardButton.SetColor(Color32.Lerp(iconColorSel, UI.Constants.ALTERNATE_CITY_WHITE, selectionStationAlpha), false);
         leaderboardButton.UpdateIconColor();
-        achievementButton.SetColor(Color32.Lerp(iconColorSel, Constants.ALTERNATE_CITY_WHITE, selectionStationAlpha), false);
+        achievementButton.SetColor(Color32.Lerp(iconColorSel, UI.Constants.ALTERNATE_CITY_WHITE, selectionStationAlpha), false);
         achievementButton.UpdateIconColor();
 
         // Check for keyboard shortcuts (Left/Right arrow keys)
@@ -608,7 +608,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
             localCityStripe.scaleX = HighlightDimensions.x;
             localCityStripe.scaleY = LocalCityStripeHeight;
             localCityStripe.y = -HighlightDimensions.y + HighlightPosition.y + (LocalCityStripeHeight * 0.5f);
-            localCityStripe.color = Constants.UGC_LOCAL_RED.GetColor(theme);
+            localCityStripe.color = UI.Constants.UGC_LOCAL_RED.GetColor(theme);
             LocalFrame.AddChild(localCityStripe);
         }
         else
@@ -841,7 +841,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
     public override void HandleThemeChanged(Theme theme)
     {
         base.HandleThemeChanged(theme);
-        highlightRectangle.color = Constants.LIGHT_BEIGE.GetColor(this.theme);
+        highlightRectangle.color = UI.Constants.LIGHT_BEIGE.GetColor(this.theme);
 
         scoreLabel.HandleThemeChanged(theme);
         scoreValue.HandleThemeChanged(theme);
@@ -849,27 +849,27 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         if (null != leaderboardButton)
         {
             leaderboardButton.HandleThemeChanged(theme);
-            leaderboardButton.Color = Constants.BLACK.GetColor(this.theme);
+            leaderboardButton.Color = UI.Constants.BLACK.GetColor(this.theme);
         }
         if (null != achievementButton)
         {
             achievementButton.HandleThemeChanged(theme);
-            achievementButton.Color = Constants.BLACK.GetColor(this.theme);
+            achievementButton.Color = UI.Constants.BLACK.GetColor(this.theme);
         }
         if (null != uploadButton)
         {
             uploadButton.HandleThemeChanged(theme);
-            uploadButton.Color = Constants.UGC_LOCAL_RED.GetColor(this.theme);
+            uploadButton.Color = UI.Constants.UGC_LOCAL_RED.GetColor(this.theme);
         }
         if (null != openFolderButton)
         {
             openFolderButton.HandleThemeChanged(theme);
-            openFolderButton.Color = Constants.BLACK.GetColor(this.theme);
+            openFolderButton.Color = UI.Constants.BLACK.GetColor(this.theme);
         }
         if (null != steamButton)
         {
             steamButton.HandleThemeChanged(theme);
-            steamButton.Color = Constants.BLACK.GetColor(this.theme);
+            steamButton.Color = UI.Constants.BLACK.GetColor(this.theme);
         }
 
         HandleGameModeChanged(Profile.Instance.GameMode);
