@@ -103,6 +103,11 @@ public class CityDatabase
 
     public int UgcCount { get { return ugcCities.Count; } }
 
+    public CityDefinition GetUgcCity(int index)
+    {
+        return ugcCities[index];
+    }
+
     public CityDefinition GetUgcCity(string id)
     {
         for (int i = 0; i < ugcCities.Count; i++)

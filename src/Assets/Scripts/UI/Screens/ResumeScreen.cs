@@ -203,7 +203,7 @@ public class ResumeScreen : MenuScreen, ILocalized
             return UI.ButtonFlags.SMALL;
         }
 
-        string labelText = LocaleDatabase.Instance.CurrentLocale.GetString(StringId.RESUME);
+        LocalizedString labelText = LocaleDatabase.Instance.CurrentLocale.GetString(StringId.RESUME);
         Font buttonFont = this.playPanel.GetButtonFont(defaultFlags);
         float buttonWidth = labelText.GetWidth(buttonFont);
         float maxWidth = (Futile.screen.halfWidth / Main.Instance.AspectScale) - (HighlightDimensions.x / Main.Instance.AspectScale);
@@ -573,7 +573,7 @@ public class ResumeScreen : MenuScreen, ILocalized
         {
             this.GlobalFrame.RemovePanel(this.cityPanel);
         }
-        this.cityPanel = new UI.Panel(this.theme, buttonContext: this.buttonContext);
+        this.cityPanel = new UI.Panel(this.theme, sharedButtonContext: this.buttonContext);
 
         List<GameArchive> archives = new List<GameArchive>();
 
@@ -813,9 +813,9 @@ public class ResumeScreen : MenuScreen, ILocalized
         AudioSystem.Instance.ScheduleEvent(AudioEvent.CreateEvent(
             dspTime: AudioSystem.Instance.DspTime,
             type: AudioEventType.StartGame,
-            timestamp: this.Menu.City.City.Clock,
+            clock: this.Menu.City.City.Clock,
             duration: 0.5f,
-            amplitude: 1f));
+            gain: 1f));
     }
 
     private void OnCity(UI.Button button, FTouch touch)

@@ -191,7 +191,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         playPanel = new Panel(theme);
         ButtonFlags buttonFlags = GetButtonFlags(ButtonFlags.MEDIUMLARGE);
 
-        playButton = playPanel.AddButton(StringId.PLAY, buttonFlags, new UI.Icon(theme, CardinalDirection.EAST, UI.Constants.BLACK), OnPlay, keyCode: KeyCode.Return);
+        playButton = playPanel.AddButton(StringId.PLAY, buttonFlags, new UI.Icon(theme, CardinalDirection.EAST, UI.Constants.BLACK), OnPlay, shortcutKey: KeyCode.Return);
         playButton.AudioProfile = UIAudioProfile.StartGame;
 
         playButton.SignalMouseIn += OnButtonOver;
@@ -200,7 +200,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
 
         if (!Main.IsExpo && !Main.IsRetailDemo)
         {
-            modeButton = playPanel.AddButton(StringId.MODE, buttonFlags, new UI.Icon(theme, CardinalDirection.SOUTH, UI.Constants.BLACK), OnMode, keyCode: KeyCode.DownArrow);
+            modeButton = playPanel.AddButton(StringId.MODE, buttonFlags, new UI.Icon(theme, CardinalDirection.SOUTH, UI.Constants.BLACK), OnMode, shortcutKey: KeyCode.DownArrow);
             modeButton.SignalMouseIn += OnButtonOver;
             modeButton.SignalMouseOut += OnButtonOut;
             modeButton.TouchPriorityOverride = UI.Constants.HIGH_TOUCH_PRIORITY;
@@ -1004,7 +1004,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
     {
         get
         {
-            if (Profile.Instance.GameMode != GameMode.NORMAL || selection == null || selection.City == null)
+            if (Profile.Instance.GameMode != GameMode.CLASSIC || selection == null || selection.City == null)
             {
                 return false;
             }
