@@ -114,7 +114,6 @@ public class FNode
 	protected int _depth = 0;
 
 	private Action _updateHandler;
-	private Action _earlyUpdateHandler;
 	private bool _isSingleTouchEnabled;
 	private bool _isMultiTouchEnabled;
 
@@ -467,10 +466,6 @@ public class FNode
 		{
 			Futile.instance.SignalUpdate += _updateHandler;
 		}
-		if (_earlyUpdateHandler != null)
-		{
-			Futile.instance.SignalEarlyUpdate += _earlyUpdateHandler;
-		}
 		if (_isSingleTouchEnabled)
 		{
 			Futile.touchManager.AddSingleTouchTarget(this as FSingleTouchableInterface);
@@ -487,10 +482,6 @@ public class FNode
 		if (_updateHandler != null)
 		{
 			Futile.instance.SignalUpdate -= _updateHandler;
-		}
-		if (_earlyUpdateHandler != null)
-		{
-			Futile.instance.SignalEarlyUpdate -= _earlyUpdateHandler;
 		}
 		if (_isSingleTouchEnabled)
 		{
@@ -512,20 +503,6 @@ public class FNode
 		if (_isOnStage)
 		{
 			Futile.instance.SignalUpdate += _updateHandler;
-		}
-	}
-
-	// Called each frame before the ordinary update handlers.
-	public void ListenForEarlyUpdate(Action handler)
-	{
-		if (_earlyUpdateHandler != null && _isOnStage)
-		{
-			Futile.instance.SignalEarlyUpdate -= _earlyUpdateHandler;
-		}
-		_earlyUpdateHandler = handler;
-		if (_isOnStage)
-		{
-			Futile.instance.SignalEarlyUpdate += _earlyUpdateHandler;
 		}
 	}
 

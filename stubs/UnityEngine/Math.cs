@@ -494,11 +494,6 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-			: this(position.x, position.y, size.x, size.y)
-		{
-		}
-
 		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
 
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
