@@ -47,6 +47,11 @@ public class FContainer : FNode
 		}
 	}
 
+	public void AddChildAtStart(FNode node)
+	{
+		AddChildAtIndex(node, 0);
+	}
+
 	public void RemoveChild(FNode node)
 	{
 		if (!_childNodes.Contains(node))

@@ -114,6 +114,7 @@ public class FNode
 	protected int _depth = 0;
 
 	private Action _updateHandler;
+	private Action _earlyUpdateHandler;
 	private bool _isSingleTouchEnabled;
 	private bool _isMultiTouchEnabled;
 
@@ -382,6 +383,12 @@ public class FNode
 		}
 	}
 
+	// Brings the node's concatenated matrix up to date now, rather than at the next redraw.
+	public void UpdateMatrix()
+	{
+		UpdateDepthMatrixAlpha(false, false, false);
+	}
+
 	protected virtual void HandleMatrixUpdated()
 	{
 	}
@@ -466,6 +473,10 @@ public class FNode
 		{
 			Futile.instance.SignalUpdate += _updateHandler;
 		}
+		if (_earlyUpdateHandler != null)
+		{
+			Futile.instance.SignalEarlyUpdate += _earlyUpdateHandler;
+		}
 		if (_isSingleTouchEnabled)
 		{
 			Futile.touchManager.AddSingleTouchTarget(this as FSingleTouchableInterface);
@@ -482,6 +493,10 @@ public class FNode
 		if (_updateHandler != null)
 		{
 			Futile.instance.SignalUpdate -= _updateHandler;
+		}
+		if (_earlyUpdateHandler != null)
+		{
+			Futile.instance.SignalEarlyUpdate -= _earlyUpdateHandler;
 		}
 		if (_isSingleTouchEnabled)
 		{
@@ -513,6 +528,20 @@ public class FNode
 			Futile.instance.SignalUpdate -= _updateHandler;
 		}
 		_updateHandler = null;
+	}
+
+	// Like ListenForUpdate, but the handler runs before the other nodes' updates.
+	public void ListenForEarlyUpdate(Action handler)
+	{
+		if (_earlyUpdateHandler != null && _isOnStage)
+		{
+			Futile.instance.SignalEarlyUpdate -= _earlyUpdateHandler;
+		}
+		_earlyUpdateHandler = handler;
+		if (_isOnStage)
+		{
+			Futile.instance.SignalEarlyUpdate += _earlyUpdateHandler;
+		}
 	}
 
 	public void EnableSingleTouch()

@@ -25,6 +25,7 @@ public class Futile : MonoBehaviour
 
 	private static List<FStage> _stages = new List<FStage>();
 
+	public event Action SignalEarlyUpdate;
 	public event Action SignalUpdate;
 	public event Action SignalLateUpdate;
 
@@ -100,6 +101,11 @@ public class Futile : MonoBehaviour
 		}
 
 		touchManager.Update();
+
+		if (SignalEarlyUpdate != null)
+		{
+			SignalEarlyUpdate();
+		}
 
 		if (SignalUpdate != null)
 		{

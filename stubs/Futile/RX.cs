@@ -35,7 +35,7 @@ public static class RXMath
 		return delta;
 	}
 
-	public static bool Approximately(Vector2 a, Vector2 b)
+	public static bool Approximately(this Vector2 a, Vector2 b)
 	{
 		return Mathf.Approximately(a.x, b.x) && Mathf.Approximately(a.y, b.y);
 	}

@@ -74,6 +74,11 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set { parentTransform = value; }
 		}
+
+		public void SetParent(Transform parent)
+		{
+			parentTransform = parent;
+		}
 	}
 
 	public sealed class GameObject : Object

@@ -290,6 +290,16 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 
+		public static float Max(params float[] values)
+		{
+			float result = values.Length > 0 ? values[0] : 0f;
+			for (int i = 1; i < values.Length; i++)
+			{
+				result = Max(result, values[i]);
+			}
+			return result;
+		}
+
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
 		// Math.Round rounds halves to even, as Unity's do.
@@ -492,6 +502,10 @@ namespace UnityEngine
 			this.y = y;
 			this.width = width;
 			this.height = height;
+		}
+
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
+		{
 		}
 
 		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
