@@ -123,7 +123,7 @@ public class ResumeScreen : MenuScreen, ILocalized
 
         this.UpdateMetadataLabels();
 
-        this.deleteButton = new UI.IconCircleButton(this.theme, UI.Icon.Type.DELETE_RUBBISH_BIN, this.iconColor, this.buttonContext, drawShadow: true, radialSegments: 0, arcPercentage: 1f, directionality: 2.2f);
+        this.deleteButton = new UI.IconCircleButton(this.theme, UI.Icon.Type.DELETE_RUBBISH_BIN, this.iconColor, this.buttonContext, true, 0, 1f, 2.2f);
         this.deleteButton.SetPosition(rightToLeft ? DeleteButtonPositionRight : DeleteButtonPosition);
         this.deleteButton.scale = DeleteButtonScale;
         this.deleteButton.Color = UI.Constants.BLACK;
@@ -203,7 +203,7 @@ public class ResumeScreen : MenuScreen, ILocalized
             return UI.ButtonFlags.SMALL;
         }
 
-        string labelText = LocaleDatabase.Instance.CurrentLocale.GetString(StringId.RESUME);
+        LocalizedString labelText = LocaleDatabase.Instance.CurrentLocale.GetString(StringId.RESUME);
         Font buttonFont = this.playPanel.GetButtonFont(defaultFlags);
         float buttonWidth = labelText.GetWidth(buttonFont);
         float maxWidth = (Futile.screen.halfWidth / Main.Instance.AspectScale) - (HighlightDimensions.x / Main.Instance.AspectScale);
@@ -573,7 +573,7 @@ public class ResumeScreen : MenuScreen, ILocalized
         {
             this.GlobalFrame.RemovePanel(this.cityPanel);
         }
-        this.cityPanel = new UI.Panel(this.theme, buttonContext: this.buttonContext);
+        this.cityPanel = new UI.Panel(this.theme, sharedButtonContext: this.buttonContext);
 
         List<GameArchive> archives = new List<GameArchive>();
 
