@@ -347,7 +347,7 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
         ageRatingLabel.anchorX = 0f;
         ageRatingLabel.SetPosition(new Vector2(0, 170f));
 
-        ImprintButton dismissButton = popup.AddTickButton(70, 1, OnAgeRatingDismissed);
+        TickButton dismissButton = popup.AddTickButton(70, 1, OnAgeRatingDismissed);
         dismissButton.SetPosition(new Vector2(popup.Width * 0.5f, -200f));
 
         popup.Build(0.5f, 0);
