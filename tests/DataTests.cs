@@ -32,4 +32,20 @@ public class DataTests
 		Assert.Equal(-120.0f, spawn.Position.x);
 		Assert.Equal(ScenarioEventType.TUTORIAL_COMPLETE, tutorial.Events[18].Type);
 	}
+
+	[Fact]
+	public void EachNamedCityReadsBackWithItsStationsThemeAndTrain()
+	{
+		LocaleDatabase.Instance.Load();
+		ThemeDatabase.Instance.Load();
+		CityDatabase.Instance.Load();
+		foreach (string id in new[] { "menu", "tutorial", "london", "canberra", "faq" })
+		{
+			CityDefinition city = CityDatabase.Instance[id];
+			Assert.True(city.StationCount > 0, id);
+			Assert.NotNull(city.Theme);
+			Assert.NotNull(city.TrainDefinition);
+		}
+		Assert.Same(ThemeDatabase.Instance["London"], CityDatabase.Instance["london"].Theme);
+	}
 }

@@ -3,6 +3,7 @@
 // frames of a fixed step, applying each frame's scripted input, until the frames are done or the game quits.
 //
 // Usage: Player [--frames N] [--input FILE] [--data FOLDER]
+//        Player --make-cities ROOT   (the editor's part: builds ROOT/cities/*.json into ROOT/src/Resources/Cities)
 // Input file, one event a line ('#' starts a comment):
 //   <frame> down|move|up <x> <y>   mouse button 0 and position, in screen pixels from the bottom left
 //   <frame> key <KeyCode>          the key is pressed on that frame
@@ -27,6 +28,7 @@ public static class Player
 				case "--frames": frames = int.Parse(args[i + 1]); break;
 				case "--input": inputPath = args[i + 1]; break;
 				case "--data": Host.PersistentDataPath = Path.GetFullPath(args[i + 1]); break;
+				case "--make-cities": return MakeCities(Path.GetFullPath(args[i + 1]));
 				default: Console.Error.WriteLine("Unknown option " + args[i]); return 2;
 			}
 		}
@@ -74,6 +76,19 @@ public static class Player
 		}
 		Host.Shutdown();
 		Console.Out.WriteLine(Host.QuitRequested ? "Player: the game quit." : "Player: ran " + frames + " frames.");
+		return 0;
+	}
+
+	// Each city source becomes the binary Resources file the game loads, written where the game's own writer puts it.
+	private static int MakeCities(string root)
+	{
+		Host.DataPath = Path.Combine(root, "src");
+		LocaleDatabase.Instance.Load();
+		ThemeDatabase.Instance.Load();
+		foreach (string source in Directory.GetFiles(Path.Combine(root, "cities"), "*.json"))
+		{
+			Console.Out.WriteLine("Player: made city " + CityDefinition.Build(source).Id);
+		}
 		return 0;
 	}
 
