@@ -409,7 +409,7 @@ public class FNode
 
 	public FStage stage
 	{
-		get { return _stage; }
+		get { return _isOnStage ? _stage : null; }
 	}
 
 	internal void HandleAddedToContainer(FContainer newContainer)
@@ -506,7 +506,7 @@ public class FNode
 		{
 			Futile.touchManager.RemoveMultiTouchTarget(this as FMultiTouchableInterface);
 		}
-		_stage = null;
+		// The stage stays known until the next one: subclasses release their stage's layers after this call.
 	}
 
 	// ### Per-frame update and touch registration, active while the node is on a stage ###
