@@ -83,8 +83,8 @@ public static class Player
 	private static int MakeCities(string root)
 	{
 		Host.DataPath = Path.Combine(root, "src");
-		LocaleDatabase.Instance.Load();
-		ThemeDatabase.Instance.Load();
+		// A city's preview is drawn by a live City, which needs the started game (its scene, factories and databases).
+		new GameObject("Main").AddComponent<Main>();
 		foreach (string source in Directory.GetFiles(Path.Combine(root, "cities"), "*.json"))
 		{
 			Console.Out.WriteLine("Player: made city " + CityDefinition.Build(source).Id);
