@@ -29,7 +29,7 @@ namespace Metro
 
 		private const float Epsilon = 1e-6f;
 
-		// The perpendicular of a direction (the same quarter turn as LineSegment.Normal).
+		// The perpendicular of a direction, a quarter turn clockwise.
 		public static Vector2 Bisector(Vector2 direction)
 		{
 			return direction.GetTangent();

@@ -60,12 +60,13 @@ public struct LineSegment
 		}
 	}
 
-	// The unit vector square to Direction, on its right-hand side (Direction.GetTangent()).
+	// The unit vector square to Direction, on its left-hand side: outward on the game's clockwise paths, so that
+	// FSolidBrush's negative (INNER) offsets fall inside them.
 	public Vector2 Normal
 	{
 		get
 		{
-			return Direction.GetTangent();
+			return -Direction.GetTangent();
 		}
 	}
 
