@@ -34,7 +34,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void EachNamedCityReadsBackWithItsStationsThemeAndTrain()
+	public void EachNamedCityReadsBackWithItsStationsThemeAndTrainAndItsAchievements()
 	{
 		LocaleDatabase.Instance.Load();
 		ThemeDatabase.Instance.Load();
@@ -47,5 +47,11 @@ public class DataTests
 			Assert.NotNull(city.TrainDefinition);
 		}
 		Assert.Same(ThemeDatabase.Instance["London"], CityDatabase.Instance["london"].Theme);
+
+		// The achievements read after the cities they name.
+		AchievementDatabase.Instance.Load();
+		Assert.True(AchievementDatabase.Instance.ContainsAchievement("london1"));
+		Assert.Equal(AchievementType.Score, AchievementDatabase.Instance["london1"].Type);
+		Assert.Equal(300, AchievementDatabase.Instance["london1"].Score);
 	}
 }
