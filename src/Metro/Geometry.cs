@@ -220,7 +220,15 @@ namespace Metro
 				}
 				if (!foundEar)
 				{
-					return false;
+					// Every simple polygon has an ear: none here means a corner of no width is left (points that
+					// coincide or nearly so, as arcs joined end to end give). Cut it off; it covers nothing.
+					int flat = FlattestCorner(points, remaining);
+					if (flat < 0)
+					{
+						return false;
+					}
+					remaining.RemoveAt(flat);
+					index = flat % remaining.Count;
 				}
 				guard = 2 * count;
 			}
@@ -249,6 +257,28 @@ namespace Metro
 		private static float Cross(Vector2 a, Vector2 b)
 		{
 			return a.x * b.y - a.y * b.x;
+		}
+
+		// The corner of remaining whose triangle has (next to) no area beside its longest side, or -1 if none.
+		private static int FlattestCorner(List<Vector2> points, List<int> remaining)
+		{
+			int n = remaining.Count;
+			int flattest = -1;
+			float least = 1e-5f;
+			for (int i = 0; i < n; ++i)
+			{
+				Vector2 a = points[remaining[(i + n - 1) % n]];
+				Vector2 b = points[remaining[i]];
+				Vector2 c = points[remaining[(i + 1) % n]];
+				float longest = Mathf.Max((b - a).sqrMagnitude, Mathf.Max((c - b).sqrMagnitude, (a - c).sqrMagnitude));
+				float flatness = longest > 0.0f ? Mathf.Abs(Cross(b - a, c - b)) / longest : 0.0f;
+				if (flatness <= least)
+				{
+					least = flatness;
+					flattest = i;
+				}
+			}
+			return flattest;
 		}
 
 		private static bool IsEar(List<Vector2> points, List<int> remaining, int prev, int current, int next, float winding)
