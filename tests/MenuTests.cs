@@ -40,6 +40,34 @@ public class MenuTests
 		Assert.True(Host.QuitRequested);
 		Host.QuitRequested = false;
 	}
+
+	[Fact]
+	public void CityAndModeLeadThroughTheSubscriptionGateToAGame()
+	{
+		MenuProgram.StartAtHome();
+		MenuProgram.Click("Play");
+		Assert.Contains("London", MenuProgram.Labels());
+		MenuProgram.Press(KeyCode.RightArrow);
+		MenuProgram.Press(KeyCode.LeftArrow);
+
+		MenuProgram.Press(KeyCode.DownArrow);
+		MenuProgram.Click("Extreme");
+		Assert.Equal(GameMode.EXTREME, Profile.Instance.GameMode);
+		MenuProgram.Back();
+
+		MenuProgram.Press(KeyCode.Return);
+		Assert.Contains("A subscription is needed to play this.", MenuProgram.Labels());
+		Assert.False(Main.Instance.IsInGame);
+
+		// A subscriber (made as only a test can) goes through: the menu city carries the game in along "city-game".
+		((DefaultSubscriptionPlatform)Main.Instance.SubscriptionPlatform).AddSubscription();
+		Host.PressKey(KeyCode.Return);
+		MenuProgram.Run(30);
+		Assert.False(Main.Instance.IsInGame);
+		MenuProgram.Run(300);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("GameController: Starting EXTREME game on london.", MenuProgram.Log.ToString());
+	}
 }
 
 // The program as the player starts it, once per process (its singletons live once): an empty data folder but for
@@ -49,8 +77,12 @@ static class MenuProgram
 {
 	private const float FrameStep = 1.0f / 60.0f;
 
+	// The program's log (Debug.Log writes to the standard output) since the test came to Home.
+	public static readonly StringWriter Log = new StringWriter();
+
 	public static void StartAtHome()
 	{
+		Console.SetOut(Log);
 		if (Main.Instance == null)
 		{
 			Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N"));
@@ -61,9 +93,17 @@ static class MenuProgram
 		}
 		else
 		{
+			if (Main.Instance.IsInGame)
+			{
+				// A game goes back to the menu through its pause screen, then the menu opens afresh on Home.
+				Back();
+				Press(KeyCode.X);
+				Run(300);
+			}
 			Main.Instance.StartMenu();
 		}
 		Run(60);
+		Log.GetStringBuilder().Clear();
 	}
 
 	public static void Run(int frames)
