@@ -46,7 +46,8 @@ public class DataTests
 			Assert.NotNull(city.Theme);
 			Assert.NotNull(city.TrainDefinition);
 		}
-		Assert.Same(ThemeDatabase.Instance["London"], CityDatabase.Instance["london"].Theme);
+		// By name: a run of Main before this test (same process) loaded the cities against its own load of the themes.
+		Assert.Equal("London", CityDatabase.Instance["london"].Theme.Name);
 
 		// The achievements read after the cities they name.
 		AchievementDatabase.Instance.Load();
