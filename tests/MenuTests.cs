@@ -68,6 +68,27 @@ public class MenuTests
 		Assert.True(Main.Instance.IsInGame);
 		Assert.Contains("GameController: Starting EXTREME game on london.", MenuProgram.Log.ToString());
 	}
+
+	[Fact]
+	public void OptionsChangeTheSettingsAndSaveThemOnLeaving()
+	{
+		MenuProgram.StartAtHome();
+		bool nightMode = Profile.Instance.IsNightModeOn;
+		bool colorblindMode = Profile.Instance.IsColorblindModeOn;
+		MenuProgram.Click("Options");
+		MenuProgram.Click("Colorblind mode");
+		Vector2 audio = MenuProgram.Position("Full");
+		MenuProgram.ClickAt(audio.x - 123.0f, audio.y);   // the audio setting's left arrow
+		Assert.Contains("Minimal", MenuProgram.Labels());
+		MenuProgram.Click("Night mode");
+		MenuProgram.Back();
+
+		// Read back as the next start reads it.
+		ProfileData saved = ProfileData.FromJSON(File.ReadAllBytes(Path.Combine(Host.PersistentDataPath, "profile.json")));
+		Assert.Equal(!nightMode, saved.IsNightModeOn);
+		Assert.Equal(!colorblindMode, saved.IsColorblindModeOn);
+		Assert.True(saved.IsAudioOn && saved.IsAudioMinimal);
+	}
 }
 
 // The program as the player starts it, once per process (its singletons live once): an empty data folder but for
@@ -125,19 +146,25 @@ static class MenuProgram
 		return texts;
 	}
 
-	// Presses and releases the mouse on the label showing the text, then lets the screen's transition run.
-	public static void Click(string text)
+	// Where `show` puts the label showing the text.
+	public static Vector2 Position(string text)
 	{
 		foreach (string line in Futile.DescribeLabels())
 		{
 			string[] words = line.Split(' ', 3);
 			if (words[2] == text)
 			{
-				ClickAt(float.Parse(words[0]) + 10.0f, float.Parse(words[1]));
-				return;
+				return new Vector2(float.Parse(words[0]), float.Parse(words[1]));
 			}
 		}
 		throw new InvalidOperationException("No label \"" + text + "\" on the screen: " + string.Join(", ", Labels()));
+	}
+
+	// Presses and releases the mouse on the label showing the text, then lets the screen's transition run.
+	public static void Click(string text)
+	{
+		Vector2 position = Position(text);
+		ClickAt(position.x + 10.0f, position.y);
 	}
 
 	public static void ClickAt(float x, float y)
