@@ -3,7 +3,8 @@
 // frames of a fixed step, applying each frame's scripted input, until the frames are done or the game quits.
 //
 // Usage: Player [--frames N] [--input FILE] [--data FOLDER]
-//        Player --make-cities ROOT   (the editor's part: builds ROOT/cities/*.json into ROOT/src/Resources/Cities)
+//        Player --make-cities ROOT   (the editor's part: builds ROOT/cities/*.json into ROOT/src/Resources/Cities;
+//                                     the game starts on the cities already there to draw the new ones' previews)
 // Input file, one event a line ('#' starts a comment):
 //   <frame> down|move|up <x> <y>   mouse button 0 and position, in screen pixels from the bottom left
 //   <frame> key <KeyCode>          the key is pressed on that frame
@@ -80,11 +81,12 @@ public static class Player
 	}
 
 	// Each city source becomes the binary Resources file the game loads, written where the game's own writer puts it.
+	// The game runs meanwhile (on a throwaway data folder), as in the editor: a city's preview is drawn by a live City.
 	private static int MakeCities(string root)
 	{
 		Host.DataPath = Path.Combine(root, "src");
-		LocaleDatabase.Instance.Load();
-		ThemeDatabase.Instance.Load();
+		Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "program-make-cities");
+		new GameObject("Main").AddComponent<Main>();
 		foreach (string source in Directory.GetFiles(Path.Combine(root, "cities"), "*.json"))
 		{
 			Console.Out.WriteLine("Player: made city " + CityDefinition.Build(source).Id);
