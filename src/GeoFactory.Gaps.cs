@@ -39,14 +39,18 @@ public partial class GeoFactory
 
 		// Icons whose drawing isn't in the code: a camera's body, a GIF's film frame, a globe's disc, a photo's frame.
 		cameraGeo = BuildRectangle(0.8f, 0.55f);
+		cameraGeo.Build();
 		gifGeo = BuildRectangle(0.9f, 0.6f);
+		gifGeo.Build();
 		globeGeo = BuildUnitCirclePath(1.0f, 0.5f, Vector2.zero).Fill(FFillType.TriangleFanMidpoint);
+		globeGeo.Build();
 		FPath frame = new FPath(true);
 		frame.AddPoint(new Vector2(-0.5f, -0.5f));
 		frame.AddPoint(new Vector2(-0.5f, 0.5f));
 		frame.AddPoint(new Vector2(0.5f, 0.5f));
 		frame.AddPoint(new Vector2(0.5f, -0.5f));
 		photoFrameGeo = frame.Stroke(new FSolidBrush(0.08f), FStrokePosition.INNER, true);
+		photoFrameGeo.Build();
 
 		assetIconGeos = new FGeo[System.Enum.GetValues(typeof(AssetType)).Length];
 		for (int i = 0; i < assetIconGeos.Length; i++)
