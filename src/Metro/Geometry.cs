@@ -218,10 +218,11 @@ namespace Metro
 						break;
 					}
 				}
-				if (!foundEar)
+				if (!foundEar && !RemoveDegenerateCorner(points, remaining))
 				{
 					return false;
 				}
+				index = index % remaining.Count;
 				guard = 2 * count;
 			}
 			indices.Add(remaining[0]);
@@ -249,6 +250,25 @@ namespace Metro
 		private static float Cross(Vector2 a, Vector2 b)
 		{
 			return a.x * b.y - a.y * b.x;
+		}
+
+		// Drops one corner that encloses no area (a repeated point, or a point in line with its neighbours): cutting
+		// it off leaves the polygon's shape as it was. False if every corner has an area.
+		private static bool RemoveDegenerateCorner(List<Vector2> points, List<int> remaining)
+		{
+			int n = remaining.Count;
+			for (int i = 0; i < n; ++i)
+			{
+				Vector2 a = points[remaining[(i + n - 1) % n]];
+				Vector2 b = points[remaining[i]];
+				Vector2 c = points[remaining[(i + 1) % n]];
+				if (Mathf.Abs(Cross(b - a, c - b)) <= 1e-4f * (b - a).magnitude * (c - b).magnitude + Epsilon)
+				{
+					remaining.RemoveAt(i);
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static bool IsEar(List<Vector2> points, List<int> remaining, int prev, int current, int next, float winding)
