@@ -38,6 +38,7 @@ public partial class GeoFactory
 		}
 
 		// Icons whose drawing isn't in the code: a camera's body, a GIF's film frame, a globe's disc, a photo's frame.
+		// Each is built at once, as every geo the factory keeps: an unbuilt geo holds one of FGeo's three scaffolds.
 		cameraGeo = BuildRectangle(0.8f, 0.55f);
 		cameraGeo.Build();
 		gifGeo = BuildRectangle(0.9f, 0.6f);

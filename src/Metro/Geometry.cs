@@ -218,11 +218,18 @@ namespace Metro
 						break;
 					}
 				}
-				if (!foundEar && !RemoveDegenerateCorner(points, remaining))
+				if (!foundEar)
 				{
-					return false;
+					// Every simple polygon has an ear: none here means a corner of no width is left (points that
+					// coincide or nearly so, as arcs joined end to end give). Cut it off; it covers nothing.
+					int flat = FlattestCorner(points, remaining);
+					if (flat < 0)
+					{
+						return false;
+					}
+					remaining.RemoveAt(flat);
+					index = flat % remaining.Count;
 				}
-				index = index % remaining.Count;
 				guard = 2 * count;
 			}
 			indices.Add(remaining[0]);
@@ -252,23 +259,26 @@ namespace Metro
 			return a.x * b.y - a.y * b.x;
 		}
 
-		// Drops one corner that encloses no area (a repeated point, or a point in line with its neighbours): cutting
-		// it off leaves the polygon's shape as it was. False if every corner has an area.
-		private static bool RemoveDegenerateCorner(List<Vector2> points, List<int> remaining)
+		// The corner of remaining whose triangle has (next to) no area beside its longest side, or -1 if none.
+		private static int FlattestCorner(List<Vector2> points, List<int> remaining)
 		{
 			int n = remaining.Count;
+			int flattest = -1;
+			float least = 1e-5f;
 			for (int i = 0; i < n; ++i)
 			{
 				Vector2 a = points[remaining[(i + n - 1) % n]];
 				Vector2 b = points[remaining[i]];
 				Vector2 c = points[remaining[(i + 1) % n]];
-				if (Mathf.Abs(Cross(b - a, c - b)) <= 1e-4f * (b - a).magnitude * (c - b).magnitude + Epsilon)
+				float longest = Mathf.Max((b - a).sqrMagnitude, Mathf.Max((c - b).sqrMagnitude, (a - c).sqrMagnitude));
+				float flatness = longest > 0.0f ? Mathf.Abs(Cross(b - a, c - b)) / longest : 0.0f;
+				if (flatness <= least)
 				{
-					remaining.RemoveAt(i);
-					return true;
+					least = flatness;
+					flattest = i;
 				}
 			}
-			return false;
+			return flattest;
 		}
 
 		private static bool IsEar(List<Vector2> points, List<int> remaining, int prev, int current, int next, float winding)
