@@ -207,14 +207,6 @@ namespace Metro
 					int prev = remaining[(i + n - 1) % n];
 					int current = remaining[i];
 					int next = remaining[(i + 1) % n];
-					if (Mathf.Abs(Cross(points[current] - points[prev], points[next] - points[current])) <= Epsilon)
-					{
-						// A repeated point or a flat corner encloses nothing: it goes without a triangle.
-						remaining.RemoveAt(i);
-						index = i % remaining.Count;
-						foundEar = true;
-						break;
-					}
 					if (IsEar(points, remaining, prev, current, next, winding))
 					{
 						indices.Add(prev);
@@ -240,12 +232,9 @@ namespace Metro
 				}
 				guard = 2 * count;
 			}
-			if (Mathf.Abs(Cross(points[remaining[1]] - points[remaining[0]], points[remaining[2]] - points[remaining[1]])) > Epsilon)
-			{
-				indices.Add(remaining[0]);
-				indices.Add(remaining[1]);
-				indices.Add(remaining[2]);
-			}
+			indices.Add(remaining[0]);
+			indices.Add(remaining[1]);
+			indices.Add(remaining[2]);
 			return true;
 		}
 
