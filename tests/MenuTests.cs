@@ -11,32 +11,32 @@ public class MenuTests
 	[Fact]
 	public void HomeButtonsReachTheirScreensAndExitQuits()
 	{
-		MenuProgram.StartAtHome();
-		Assert.Contains("Mini Metr", MenuProgram.Labels());
+		TestProgram.AtHome();
+		Assert.Contains("Mini Metr", TestProgram.Labels());
 
-		MenuProgram.Click("Options");
-		Assert.Contains("Night mode", MenuProgram.Labels());
-		MenuProgram.Back();
+		TestProgram.Click("Options");
+		Assert.Contains("Night mode", TestProgram.Labels());
+		TestProgram.Back();
 
-		MenuProgram.Click("Daily Challenge");
-		Assert.Contains("Today", MenuProgram.Labels());
-		MenuProgram.Back();
+		TestProgram.Click("Daily Challenge");
+		Assert.Contains("Today", TestProgram.Labels());
+		TestProgram.Back();
 
-		MenuProgram.Click("Play");
-		Assert.Contains("London", MenuProgram.Labels());
-		MenuProgram.Back();
+		TestProgram.Click("Play");
+		Assert.Contains("London", TestProgram.Labels());
+		TestProgram.Back();
 
-		MenuProgram.ClickAt(985, 50);   // the studio's sigil, bottom right
-		Assert.Contains("We make small games about big systems.", MenuProgram.Labels());
-		MenuProgram.Back();
+		TestProgram.ClickAt(new Vector2(985, 50));   // the studio's sigil, bottom right
+		Assert.Contains("We make small games about big systems.", TestProgram.Labels());
+		TestProgram.Back();
 
-		MenuProgram.ClickAt(50, 733);   // the back arrow, top left
-		Assert.Contains("Programming", MenuProgram.Labels());
-		MenuProgram.Back();
+		TestProgram.ClickAt(new Vector2(50, 733));   // the back arrow, top left
+		Assert.Contains("Programming", TestProgram.Labels());
+		TestProgram.Back();
 
-		Assert.Contains("Play", MenuProgram.Labels());
-		MenuProgram.Click("Exit");
-		MenuProgram.Run(60);
+		Assert.Contains("Play", TestProgram.Labels());
+		TestProgram.Click("Exit");
+		TestProgram.Run(60);
 		Assert.True(Host.QuitRequested);
 		Host.QuitRequested = false;
 	}
@@ -44,145 +44,49 @@ public class MenuTests
 	[Fact]
 	public void CityAndModeLeadThroughTheSubscriptionGateToAGame()
 	{
-		MenuProgram.StartAtHome();
-		MenuProgram.Click("Play");
-		Assert.Contains("London", MenuProgram.Labels());
-		MenuProgram.Press(KeyCode.RightArrow);
-		MenuProgram.Press(KeyCode.LeftArrow);
+		TestProgram.AtHome();
+		TestProgram.Click("Play");
+		Assert.Contains("London", TestProgram.Labels());
+		TestProgram.Press(KeyCode.RightArrow);
+		TestProgram.Press(KeyCode.LeftArrow);
 
-		MenuProgram.Press(KeyCode.DownArrow);
-		MenuProgram.Click("Extreme");
+		TestProgram.Press(KeyCode.DownArrow);
+		TestProgram.Click("Extreme");
 		Assert.Equal(GameMode.EXTREME, Profile.Instance.GameMode);
-		MenuProgram.Back();
+		TestProgram.Back();
 
-		MenuProgram.Press(KeyCode.Return);
-		Assert.Contains("A subscription is needed to play this.", MenuProgram.Labels());
+		TestProgram.Press(KeyCode.Return);
+		Assert.Contains("A subscription is needed to play this.", TestProgram.Labels());
 		Assert.False(Main.Instance.IsInGame);
 
 		// A subscriber (made as only a test can) goes through: the menu city carries the game in along "city-game".
 		((DefaultSubscriptionPlatform)Main.Instance.SubscriptionPlatform).AddSubscription();
 		Host.PressKey(KeyCode.Return);
-		MenuProgram.Run(30);
+		TestProgram.Run(30);
 		Assert.False(Main.Instance.IsInGame);
-		MenuProgram.Run(300);
+		TestProgram.Run(300);
 		Assert.True(Main.Instance.IsInGame);
-		Assert.Contains("GameController: Starting EXTREME game on london.", MenuProgram.Log.ToString());
+		Assert.Contains("GameController: Starting EXTREME game on london.", TestProgram.Log.ToString());
 	}
 
 	[Fact]
 	public void OptionsChangeTheSettingsAndSaveThemOnLeaving()
 	{
-		MenuProgram.StartAtHome();
+		TestProgram.AtHome();
 		bool nightMode = Profile.Instance.IsNightModeOn;
 		bool colorblindMode = Profile.Instance.IsColorblindModeOn;
-		MenuProgram.Click("Options");
-		MenuProgram.Click("Colorblind mode");
-		Vector2 audio = MenuProgram.Position("Full");
-		MenuProgram.ClickAt(audio.x - 123.0f, audio.y);   // the audio setting's left arrow
-		Assert.Contains("Minimal", MenuProgram.Labels());
-		MenuProgram.Click("Night mode");
-		MenuProgram.Back();
+		TestProgram.Click("Options");
+		TestProgram.Click("Colorblind mode");
+		Vector2 audio = TestProgram.Label("Full");
+		TestProgram.ClickAt(new Vector2(audio.x - 123.0f, audio.y));   // the audio setting's left arrow
+		Assert.Contains("Minimal", TestProgram.Labels());
+		TestProgram.Click("Night mode");
+		TestProgram.Back();
 
 		// Read back as the next start reads it.
 		ProfileData saved = ProfileData.FromJSON(File.ReadAllBytes(Path.Combine(Host.PersistentDataPath, "profile.json")));
 		Assert.Equal(!nightMode, saved.IsNightModeOn);
 		Assert.Equal(!colorblindMode, saved.IsColorblindModeOn);
 		Assert.True(saved.IsAudioOn && saved.IsAudioMinimal);
-	}
-}
-
-// The program as the player starts it, once per process (its singletons live once): an empty data folder but for
-// the profile, written by Profile, that says the tutorial has been played, so Main opens the menu. A later test comes
-// back to the menu the way a game goes back to it (Main.StartMenu).
-static class MenuProgram
-{
-	private const float FrameStep = 1.0f / 60.0f;
-
-	// The program's log (Debug.Log writes to the standard output) since the test came to Home.
-	public static readonly StringWriter Log = new StringWriter();
-
-	public static void StartAtHome()
-	{
-		Console.SetOut(Log);
-		if (Main.Instance == null)
-		{
-			Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Host.PersistentDataPath);
-			Profile.Instance.HasPlayedTutorial = true;
-			Profile.Instance.Save();
-			new GameObject("Main").AddComponent<Main>();
-		}
-		else
-		{
-			if (Main.Instance.IsInGame)
-			{
-				// A game goes back to the menu through its pause screen, then the menu opens afresh on Home.
-				Back();
-				Press(KeyCode.X);
-				Run(300);
-			}
-			Main.Instance.StartMenu();
-		}
-		Run(60);
-		Log.GetStringBuilder().Clear();
-	}
-
-	public static void Run(int frames)
-	{
-		for (int i = 0; i < frames; i++)
-		{
-			Host.Frame(FrameStep);
-		}
-	}
-
-	// The visible labels' texts, as `show` lists them.
-	public static List<string> Labels()
-	{
-		List<string> texts = new List<string>();
-		foreach (string line in Futile.DescribeLabels())
-		{
-			texts.Add(line.Split(' ', 3)[2]);
-		}
-		return texts;
-	}
-
-	// Where `show` puts the label showing the text.
-	public static Vector2 Position(string text)
-	{
-		foreach (string line in Futile.DescribeLabels())
-		{
-			string[] words = line.Split(' ', 3);
-			if (words[2] == text)
-			{
-				return new Vector2(float.Parse(words[0]), float.Parse(words[1]));
-			}
-		}
-		throw new InvalidOperationException("No label \"" + text + "\" on the screen: " + string.Join(", ", Labels()));
-	}
-
-	// Presses and releases the mouse on the label showing the text, then lets the screen's transition run.
-	public static void Click(string text)
-	{
-		Vector2 position = Position(text);
-		ClickAt(position.x + 10.0f, position.y);
-	}
-
-	public static void ClickAt(float x, float y)
-	{
-		Host.SetMouse(x, y, true);
-		Run(2);
-		Host.SetMouse(x, y, false);
-		Run(150);
-	}
-
-	public static void Press(KeyCode key)
-	{
-		Host.PressKey(key);
-		Run(150);
-	}
-
-	public static void Back()
-	{
-		Press(KeyCode.Escape);
 	}
 }

@@ -1,36 +1,12 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // A game in London, started as the city screen's Play starts one, under Main as the player runs it.
 public class ModelTests
 {
-	private static Game StartLondon()
-	{
-		if (Main.Instance == null)
-		{
-			Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "model-tests-" + System.Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Host.PersistentDataPath);
-			Profile.Instance.HasPlayedTutorial = true;
-			Profile.Instance.Save();
-			new GameObject("Main").AddComponent<Main>();
-		}
-		Frames(10);
-
-		// CityScreen.Play, through Menu.StartGame with the transitions skipped.
-		City city = new City(CityDatabase.Instance["london"], null, 0, false, true);
-		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
-		Main.Instance.StartGame(game);
-		Frames(10);
-		return game;
-	}
-
 	private static void Frames(int count)
 	{
-		for (int i = 0; i < count; i++)
-		{
-			Host.Frame(1.0f / 60.0f);
-		}
+		TestProgram.Run(count);
 	}
 
 	private static Vector2 ScreenPosition(Game game, Station station)
@@ -43,7 +19,7 @@ public class ModelTests
 	[Fact]
 	public void ADraggedLineCarriesAPassengerHomeAndScores()
 	{
-		Game game = StartLondon();
+		Game game = TestProgram.StartLondon();
 		Assert.True(game.City.StationCount >= 2);
 		Station from = game.City.GetStation(0);
 		Station to = game.City.GetStation(1);
@@ -76,7 +52,7 @@ public class ModelTests
 	[Fact]
 	public void AStationLeftAloneOvercrowdsAndTheGameEnds()
 	{
-		Game game = StartLondon();
+		Game game = TestProgram.StartLondon();
 		// No line: passengers pile up until a station overcrowds (in London's fifth day).
 		for (int i = 0; i < 60 * 60 * 4 && game.Screen != GameScreen.GameOver; i++)
 		{

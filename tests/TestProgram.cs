@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+// The program as the player runs it, started once per test process (its singletons live once): Main on an empty
+// data folder, so the first run plays the tutorial (its first screen is kept for StartTests). Tests then take it where
+// they need it the program's own ways (Main.StartMenu, Main.StartGame) and drive it by the mouse and keys, reading the
+// screen as the player's `show` does.
+static class TestProgram
+{
+	private const float FrameStep = 1.0f / 60.0f;
+
+	// Before any test: the data folder (Application.persistentDataPath) is a fresh one.
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void UseFreshDataFolder()
+	{
+		Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Host.PersistentDataPath);
+	}
+
+	// The program's log (Debug.Log writes to the standard output), since the last AtHome or StartLondon.
+	public static readonly StringWriter Log = new StringWriter();
+
+	// The labels on the first run's screen once the tutorial's tips show, and the log until then.
+	public static List<string> FirstScreen { get; private set; }
+	public static string FirstLog { get; private set; }
+
+	private static void Start()
+	{
+		if (Main.Instance != null)
+		{
+			return;
+		}
+		Console.SetOut(Log);
+		new GameObject("Main").AddComponent<Main>();
+		for (int frame = 0; frame < 1200 && !Labels().Contains("Release on another\\nstation to build the\\nline."); frame++)
+		{
+			Run(1);
+		}
+		FirstScreen = Labels();
+		FirstLog = Log.ToString();
+	}
+
+	// The menu's Home screen, reached the player's way: a game is left through its pause screen's exit to the menu
+	// (Escape, then X), which opens the city screen; Escape goes back towards Home.
+	public static void AtHome()
+	{
+		Start();
+		if (Main.Instance.IsInGame)
+		{
+			Press(KeyCode.Escape, 90);
+			Press(KeyCode.X, 300);
+		}
+		for (int i = 0; i < 4 && !Labels().Contains("Daily Challenge"); i++)
+		{
+			Back();
+		}
+		Log.GetStringBuilder().Clear();
+	}
+
+	// A London game, as the city screen's Play starts one from the menu (Menu.StartGame with the transitions skipped).
+	public static Game StartLondon()
+	{
+		AtHome();
+		City city = new City(CityDatabase.Instance["london"], null, 0, false, true);
+		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
+		Main.Instance.StartGame(game);
+		Run(10);
+		Log.GetStringBuilder().Clear();
+		return game;
+	}
+
+	public static void Run(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			Host.Frame(FrameStep);
+		}
+	}
+
+	// The visible labels' texts, as `show` lists them.
+	public static List<string> Labels()
+	{
+		return Futile.DescribeLabels().ConvertAll(line => line.Split(' ', 3)[2]);
+	}
+
+	// Where a node sits on the screen, in the player's pixels (as `show` reports labels; Main sets the origin at the centre).
+	public static Vector2 OnScreen(FNode node, Vector2 local = default)
+	{
+		Vector2 global = node.LocalToGlobal(local);
+		return new Vector2(global.x * Futile.displayScale + 0.5f * Futile.screen.pixelWidth,
+			global.y * Futile.displayScale + 0.5f * Futile.screen.pixelHeight);
+	}
+
+	// The middle of the visible label with this text, on the screen (where the player would click it).
+	public static Vector2 Label(string text, FContainer within = null)
+	{
+		foreach (FContainer root in within != null ? new[] { within } : new FContainer[] { Main.Instance.Scene.CityStage, Main.Instance.Scene.OverlayStage })
+		{
+			FLabel label = FindLabel(root, text);
+			if (label != null)
+			{
+				return OnScreen(label, label.textRect.center);
+			}
+		}
+		throw new Xunit.Sdk.XunitException("No label \"" + text + "\" on the screen: " + string.Join(" | ", Futile.DescribeLabels()));
+	}
+
+	private static FLabel FindLabel(FContainer container, string text)
+	{
+		for (int i = 0; i < container.GetChildCount(); i++)
+		{
+			FNode node = container.GetChildAt(i);
+			if (!node.isVisible || node.alpha <= 0)
+			{
+				continue;
+			}
+			FLabel found = node is FLabel label && label.GetText() == text ? label : node is FContainer inner ? FindLabel(inner, text) : null;
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	public static T Child<T>(FContainer container, Predicate<T> match) where T : FNode
+	{
+		for (int i = 0; i < container.GetChildCount(); i++)
+		{
+			if (container.GetChildAt(i) is T node && match(node))
+			{
+				return node;
+			}
+			if (container.GetChildAt(i) is FContainer inner && Child(inner, match) is T found)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	// Presses and releases the mouse on the label showing the text, then lets the screen's transition run.
+	public static void Click(string text, int framesAfter = 150)
+	{
+		ClickAt(Label(text), framesAfter);
+	}
+
+	public static void ClickAt(Vector2 at, int framesAfter = 150)
+	{
+		Host.SetMouse(at.x, at.y, true);
+		Run(2);
+		Host.SetMouse(at.x, at.y, false);
+		Run(framesAfter);
+	}
+
+	public static void Press(KeyCode key, int framesAfter = 150)
+	{
+		Host.PressKey(key);
+		Run(framesAfter);
+	}
+
+	public static void Back()
+	{
+		Press(KeyCode.Escape);
+	}
+}
