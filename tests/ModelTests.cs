@@ -3,9 +3,17 @@ using UnityEngine;
 using Xunit;
 
 // A game in London, started as the city screen's Play starts one, under Main as the player runs it.
-public class ModelTests
+// Each test leaves its game to the menu when it ends, as the player does.
+public class ModelTests : System.IDisposable
 {
-	private static Game StartLondon()
+	private static Game lastGame;
+
+	public void Dispose()
+	{
+		LeaveGame();
+	}
+
+	internal static Game StartLondon()
 	{
 		if (Main.Instance == null)
 		{
@@ -22,15 +30,52 @@ public class ModelTests
 		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
 		Main.Instance.StartGame(game);
 		Frames(10);
+		lastGame = game;
 		return game;
 	}
 
-	private static void Frames(int count)
+	// Back to the menu: from the game-over screen as its Menu button goes, else as the pause screen's Exit goes.
+	internal static void LeaveGame()
+	{
+		if (lastGame == null)
+		{
+			return;
+		}
+		if (lastGame.IsOver)
+		{
+			Main.Instance.StartMenu(lastGame);
+		}
+		else
+		{
+			lastGame.OnExitToMenu();
+		}
+		lastGame = null;
+		Frames(10);
+	}
+
+	internal static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
 			Host.Frame(1.0f / 60.0f);
 		}
+	}
+
+	// The mouse pressed on one station, moved across to the other and let go there.
+	internal static void DragLine(Game game, Station from, Station to)
+	{
+		Vector2 a = ScreenPosition(game, from);
+		Vector2 b = ScreenPosition(game, to);
+		Host.SetMouse(a.x, a.y, true);
+		Frames(1);
+		for (int i = 1; i <= 20; i++)
+		{
+			Vector2 p = a + (b - a) * (i / 20.0f);
+			Host.SetMouse(p.x, p.y, null);
+			Frames(1);
+		}
+		Host.SetMouse(b.x, b.y, false);
+		Frames(5);
 	}
 
 	private static Vector2 ScreenPosition(Game game, Station station)
@@ -45,21 +90,7 @@ public class ModelTests
 	{
 		Game game = StartLondon();
 		Assert.True(game.City.StationCount >= 2);
-		Station from = game.City.GetStation(0);
-		Station to = game.City.GetStation(1);
-		Vector2 a = ScreenPosition(game, from);
-		Vector2 b = ScreenPosition(game, to);
-
-		Host.SetMouse(a.x, a.y, true);
-		Frames(1);
-		for (int i = 1; i <= 20; i++)
-		{
-			Vector2 p = a + (b - a) * (i / 20.0f);
-			Host.SetMouse(p.x, p.y, null);
-			Frames(1);
-		}
-		Host.SetMouse(b.x, b.y, false);
-		Frames(5);
+		DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 
 		Line line = game.City.GetLine(0);
 		Assert.NotNull(line);
@@ -84,6 +115,9 @@ public class ModelTests
 		}
 		Assert.True(game.IsOver);
 		Assert.Equal(GameScreen.GameOver, game.Screen);
+		// The game-over screen comes in.
+		Frames(300);
+		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Game over"));
 	}
 }
 
