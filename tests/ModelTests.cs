@@ -4,9 +4,26 @@ using Xunit;
 // A game in London, started as the city screen's Play starts one, under Main as the player runs it.
 public class ModelTests
 {
-	private static void Frames(int count)
+	internal static void Frames(int count)
 	{
 		TestProgram.Run(count);
+	}
+
+	// The mouse pressed on one station, moved across to the other and let go there.
+	internal static void DragLine(Game game, Station from, Station to)
+	{
+		Vector2 a = ScreenPosition(game, from);
+		Vector2 b = ScreenPosition(game, to);
+		Host.SetMouse(a.x, a.y, true);
+		Frames(1);
+		for (int i = 1; i <= 20; i++)
+		{
+			Vector2 p = a + (b - a) * (i / 20.0f);
+			Host.SetMouse(p.x, p.y, null);
+			Frames(1);
+		}
+		Host.SetMouse(b.x, b.y, false);
+		Frames(5);
 	}
 
 	private static Vector2 ScreenPosition(Game game, Station station)
@@ -21,21 +38,7 @@ public class ModelTests
 	{
 		Game game = TestProgram.StartLondon();
 		Assert.True(game.City.StationCount >= 2);
-		Station from = game.City.GetStation(0);
-		Station to = game.City.GetStation(1);
-		Vector2 a = ScreenPosition(game, from);
-		Vector2 b = ScreenPosition(game, to);
-
-		Host.SetMouse(a.x, a.y, true);
-		Frames(1);
-		for (int i = 1; i <= 20; i++)
-		{
-			Vector2 p = a + (b - a) * (i / 20.0f);
-			Host.SetMouse(p.x, p.y, null);
-			Frames(1);
-		}
-		Host.SetMouse(b.x, b.y, false);
-		Frames(5);
+		DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 
 		Line line = game.City.GetLine(0);
 		Assert.NotNull(line);
@@ -60,6 +63,8 @@ public class ModelTests
 		}
 		Assert.True(game.IsOver);
 		Assert.Equal(GameScreen.GameOver, game.Screen);
+		// The game-over screen comes in.
+		Frames(300);
+		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Game over"));
 	}
 }
-
