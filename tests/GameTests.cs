@@ -92,8 +92,9 @@ public class GameTests
 		Assert.Equal("london", Profile.Instance.LocalSavedGame.City.Definition.Id);
 		TestProgram.Press(KeyCode.Escape, 2);
 		TestProgram.Run(120);
+		// Home's Resume carries the game in along the menu city's "home-game" transition (four seconds).
 		TestProgram.ClickAt(TestProgram.Label("Resume"), 2);
-		TestProgram.Run(200);
+		TestProgram.Run(300);
 		Assert.True(Main.Instance.IsInGame);
 		Assert.True(TestProgram.Labels().Contains("Mon"));
 		TestProgram.Press(KeyCode.Escape, 2);
