@@ -34,11 +34,12 @@ public class MenuTests
 		Assert.Contains("Programming", TestProgram.Labels());
 		TestProgram.Back();
 
+		// Exit quits the program (which no test after could leave): clicked in the program as the player starts it again.
 		Assert.Contains("Play", TestProgram.Labels());
-		TestProgram.Click("Exit");
-		TestProgram.Run(60);
-		Assert.True(Host.QuitRequested);
-		Host.QuitRequested = false;
+		TestProgram.Again again = new TestProgram.Again();
+		again.ClickAt("Exit", TestProgram.Label("Exit"));
+		again.Run(60);
+		Assert.True(again.QuitRequested);
 	}
 
 	[Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using UnityEngine;
 
 // The program as the player runs it, started once per test process (its singletons live once): Main on an empty
@@ -59,10 +61,19 @@ static class TestProgram
 		Log.GetStringBuilder().Clear();
 	}
 
-	// A London game, as the city screen's Play starts one from the menu (Menu.StartGame with the transitions skipped).
+	// A classic London game, as the city screen's Play starts one from the menu (Menu.StartGame with the transitions
+	// skipped). The mode is the profile's: if another test chose another, the mode screen's Classic chooses it back.
 	public static Game StartLondon()
 	{
 		AtHome();
+		if (Profile.Instance.GameMode != GameMode.CLASSIC)
+		{
+			Click("Play");
+			Press(KeyCode.DownArrow);
+			Click("Classic");
+			Back();
+			Back();
+		}
 		City city = new City(CityDatabase.Instance["london"], null, 0, false, true);
 		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
 		Main.Instance.StartGame(game);
@@ -164,5 +175,74 @@ static class TestProgram
 	public static void Back()
 	{
 		Press(KeyCode.Escape);
+	}
+
+	// The program started once more, as the player starts it again on this data folder (a copy, for the program of the
+	// other tests keeps the folder), for what can't be undone within one run such as quitting. It runs in an assembly load
+	// context of its own, so that its singletons (Main, Futile, the databases, the engine's Host) are its own.
+	public sealed class Again
+	{
+		private readonly Type host;
+		private readonly Type futile;
+
+		public Again()
+		{
+			AssemblyLoadContext context = new Context();
+			Assembly stubs = context.LoadFromAssemblyName(new AssemblyName("Stubs"));
+			host = stubs.GetType("UnityEngine.Host");
+			futile = stubs.GetType("Futile");
+			string data = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(data);
+			foreach (string file in Directory.GetFiles(Host.PersistentDataPath))
+			{
+				File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+			}
+			host.GetField("PersistentDataPath").SetValue(null, data);
+			object main = Activator.CreateInstance(stubs.GetType("UnityEngine.GameObject"), "Main");
+			main.GetType().GetMethod("AddComponent", new[] { typeof(Type) })
+				.Invoke(main, new object[] { context.LoadFromAssemblyName(new AssemblyName("Game")).GetType("Main") });
+		}
+
+		public bool QuitRequested
+		{
+			get { return (bool) host.GetField("QuitRequested").GetValue(null); }
+		}
+
+		public void Run(int frames)
+		{
+			for (int i = 0; i < frames; i++)
+			{
+				host.GetMethod("Frame").Invoke(null, new object[] { FrameStep });
+			}
+		}
+
+		public List<string> Labels()
+		{
+			return ((List<string>) futile.GetMethod("DescribeLabels").Invoke(null, null)).ConvertAll(line => line.Split(' ', 3)[2]);
+		}
+
+		// Once the label shows, the mouse presses and releases where the program of the other tests shows it.
+		public void ClickAt(string label, Vector2 at, int framesAfter = 150)
+		{
+			for (int frame = 0; frame < 1200 && !Labels().Contains(label); frame++)
+			{
+				Run(1);
+			}
+			MethodInfo setMouse = host.GetMethod("SetMouse");
+			setMouse.Invoke(null, new object[] { at.x, at.y, true });
+			Run(2);
+			setMouse.Invoke(null, new object[] { at.x, at.y, false });
+			Run(framesAfter);
+		}
+
+		// The game's assemblies and their libraries afresh from the tests' folder; the framework's are shared.
+		private sealed class Context : AssemblyLoadContext
+		{
+			protected override Assembly Load(AssemblyName name)
+			{
+				string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+				return File.Exists(path) && name.Name != "Tests" ? LoadFromAssemblyPath(path) : null;
+			}
+		}
 	}
 }
