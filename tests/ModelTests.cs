@@ -28,10 +28,25 @@ public class ModelTests : System.IDisposable
 		// CityScreen.Play, through Menu.StartGame with the transitions skipped.
 		City city = new City(CityDatabase.Instance["london"], null, 0, false, true);
 		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
+		Play(game);
+		return game;
+	}
+
+	// The game goes on under Main as GameController runs it.
+	internal static void Play(Game game)
+	{
 		Main.Instance.StartGame(game);
 		Frames(10);
 		lastGame = game;
-		return game;
+	}
+
+	// Frames until the first passenger has been carried home.
+	internal static void PlayUntilScored(Game game)
+	{
+		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
+		{
+			Frames(1);
+		}
 	}
 
 	// Back to the menu: from the game-over screen as its Menu button goes, else as the pause screen's Exit goes.
@@ -50,7 +65,8 @@ public class ModelTests : System.IDisposable
 			lastGame.OnExitToMenu();
 		}
 		lastGame = null;
-		Frames(10);
+		// The menu comes in (its city screen scrolls to the city that was played).
+		Frames(120);
 	}
 
 	internal static void Frames(int count)
@@ -97,10 +113,7 @@ public class ModelTests : System.IDisposable
 		Assert.True(line.Count > 0);
 		Assert.True(line.TrainCount > 0);
 
-		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
-		{
-			Frames(1);
-		}
+		PlayUntilScored(game);
 		Assert.True(game.Score > 0);
 	}
 
@@ -116,7 +129,7 @@ public class ModelTests : System.IDisposable
 		Assert.True(game.IsOver);
 		Assert.Equal(GameScreen.GameOver, game.Screen);
 		// The game-over screen comes in.
-		Frames(300);
+		Frames(120);
 		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Game over"));
 	}
 }
