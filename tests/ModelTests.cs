@@ -1,80 +1,19 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // A game in London, started as the city screen's Play starts one, under Main as the player runs it.
-// Each test leaves its game to the menu when it ends, as the player does.
-public class ModelTests : System.IDisposable
+public class ModelTests
 {
-	private static Game lastGame;
-
-	public void Dispose()
+	private static void Frames(int count)
 	{
-		LeaveGame();
+		TestProgram.Run(count);
 	}
 
-	internal static Game StartLondon()
+	private static Vector2 ScreenPosition(Game game, Station station)
 	{
-		if (Main.Instance == null)
-		{
-			Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "model-tests-" + System.Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Host.PersistentDataPath);
-			Profile.Instance.HasPlayedTutorial = true;
-			Profile.Instance.Save();
-			new GameObject("Main").AddComponent<Main>();
-		}
-		Frames(10);
-
-		// CityScreen.Play, through Menu.StartGame with the transitions skipped.
-		City city = new City(CityDatabase.Instance["london"], null, 0, false, true);
-		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
-		Play(game);
-		return game;
-	}
-
-	// The game goes on under Main as GameController runs it.
-	internal static void Play(Game game)
-	{
-		Main.Instance.StartGame(game);
-		Frames(10);
-		lastGame = game;
-	}
-
-	// Frames until the first passenger has been carried home.
-	internal static void PlayUntilScored(Game game)
-	{
-		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
-		{
-			Frames(1);
-		}
-	}
-
-	// Back to the menu: from the game-over screen as its Menu button goes, else as the pause screen's Exit goes.
-	internal static void LeaveGame()
-	{
-		if (lastGame == null)
-		{
-			return;
-		}
-		if (lastGame.IsOver)
-		{
-			Main.Instance.StartMenu(lastGame);
-		}
-		else
-		{
-			lastGame.OnExitToMenu();
-		}
-		lastGame = null;
-		// The menu comes in (its city screen scrolls to the city that was played).
-		Frames(120);
-	}
-
-	internal static void Frames(int count)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			Host.Frame(1.0f / 60.0f);
-		}
+		Vector2 global = game.City.CityLayer.LocalToGlobal(station.Position);
+		Vector2 corner = Futile.touchManager.MouseToFutile(Vector3.zero);
+		return (global - corner) * Futile.displayScale;
 	}
 
 	// The mouse pressed on one station, moved across to the other and let go there.
@@ -94,17 +33,19 @@ public class ModelTests : System.IDisposable
 		Frames(5);
 	}
 
-	private static Vector2 ScreenPosition(Game game, Station station)
+	// Frames until the first passenger has been carried home.
+	internal static void PlayUntilScored(Game game)
 	{
-		Vector2 global = game.City.CityLayer.LocalToGlobal(station.Position);
-		Vector2 corner = Futile.touchManager.MouseToFutile(Vector3.zero);
-		return (global - corner) * Futile.displayScale;
+		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
+		{
+			Frames(1);
+		}
 	}
 
 	[Fact]
 	public void ADraggedLineCarriesAPassengerHomeAndScores()
 	{
-		Game game = StartLondon();
+		Game game = TestProgram.StartLondon();
 		Assert.True(game.City.StationCount >= 2);
 		DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 
@@ -120,7 +61,7 @@ public class ModelTests : System.IDisposable
 	[Fact]
 	public void AStationLeftAloneOvercrowdsAndTheGameEnds()
 	{
-		Game game = StartLondon();
+		Game game = TestProgram.StartLondon();
 		// No line: passengers pile up until a station overcrowds (in London's fifth day).
 		for (int i = 0; i < 60 * 60 * 4 && game.Screen != GameScreen.GameOver; i++)
 		{
@@ -128,9 +69,9 @@ public class ModelTests : System.IDisposable
 		}
 		Assert.True(game.IsOver);
 		Assert.Equal(GameScreen.GameOver, game.Screen);
+
 		// The game-over screen comes in.
-		Frames(120);
-		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Game over"));
+		Frames(300);
+		Assert.Contains("Game over", TestProgram.Labels());
 	}
 }
-

@@ -1,17 +1,12 @@
 using Xunit;
 
 // The profile and the saved game are written to the data folder and read back from it.
-public class ProfileTests : System.IDisposable
+public class ProfileTests
 {
-	public void Dispose()
-	{
-		ModelTests.LeaveGame();
-	}
-
 	[Fact]
 	public void ASettingARecordAndTheGameSavedOnExitComeBackFromTheDataFolder()
 	{
-		Game game = ModelTests.StartLondon();
+		Game game = TestProgram.StartLondon();
 		ModelTests.DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 		ModelTests.PlayUntilScored(game);
 		int score = game.Score;
@@ -21,8 +16,8 @@ public class ProfileTests : System.IDisposable
 		bool nightMode = !Profile.Instance.IsNightModeOn;
 		Profile.Instance.IsNightModeOn = nightMode;
 
-		// Exit to the menu: the game is archived and recorded, and the profile saved.
-		ModelTests.LeaveGame();
+		// Exit to the menu by the pause screen: the game is archived and recorded, and the profile saved.
+		TestProgram.AtHome();
 
 		// What is in memory goes; what the data folder holds comes back.
 		Profile.Instance.IsNightModeOn = !nightMode;
@@ -34,7 +29,8 @@ public class ProfileTests : System.IDisposable
 
 		// Resumed as Main resumes it.
 		Game resumed = new Game(Profile.Instance.LocalSavedGame);
-		ModelTests.Play(resumed);
+		Main.Instance.StartGame(resumed);
+		TestProgram.Run(10);
 		Assert.Equal("london", resumed.City.Definition.Id);
 		Assert.Equal(stations, resumed.City.StationCount);
 		Assert.Equal(1, resumed.City.LineCount);

@@ -3,17 +3,12 @@ using GAudio;
 using Xunit;
 
 // A running game's events reach the audio modules, which hand their samples to the sound device.
-public class SoundTests : System.IDisposable
+public class SoundTests
 {
-	public void Dispose()
-	{
-		ModelTests.LeaveGame();
-	}
-
 	[Fact]
 	public void AStationsSpawnAndATrainsArrivalPlayTheirSounds()
 	{
-		Game game = ModelTests.StartLondon();
+		Game game = TestProgram.StartLondon();
 		ModelTests.DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 		HashSet<AudioSample> earlier = new HashSet<AudioSample>(GATManager.DefaultPlayer.Samples);
 
@@ -21,7 +16,7 @@ public class SoundTests : System.IDisposable
 		bool arrived = false;
 		for (int i = 0; i < 60 * 60 && !(spawned && arrived); i++)
 		{
-			ModelTests.Frames(1);
+			TestProgram.Run(1);
 			foreach (AudioSample sample in GATManager.DefaultPlayer.Samples)
 			{
 				if (earlier.Add(sample))

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The menu's jobs (Menu.CreateScreens builds the screens, Menu.SetOption moves between them along the menu city's
+// transitions), each from the Home screen, driven by the player's mouse and keys and read as the player's `show` reads.
+public class MenuTests
+{
+	[Fact]
+	public void HomeButtonsReachTheirScreensAndExitQuits()
+	{
+		TestProgram.AtHome();
+		Assert.Contains("Mini Metr", TestProgram.Labels());
+
+		TestProgram.Click("Options");
+		Assert.Contains("Night mode", TestProgram.Labels());
+		TestProgram.Back();
+
+		TestProgram.Click("Daily Challenge");
+		Assert.Contains("Today", TestProgram.Labels());
+		TestProgram.Back();
+
+		TestProgram.Click("Play");
+		Assert.Contains("London", TestProgram.Labels());
+		TestProgram.Back();
+
+		TestProgram.ClickAt(new Vector2(985, 50));   // the studio's sigil, bottom right
+		Assert.Contains("We make small games about big systems.", TestProgram.Labels());
+		TestProgram.Back();
+
+		TestProgram.ClickAt(new Vector2(50, 733));   // the back arrow, top left
+		Assert.Contains("Programming", TestProgram.Labels());
+		TestProgram.Back();
+
+		Assert.Contains("Play", TestProgram.Labels());
+		TestProgram.Click("Exit");
+		TestProgram.Run(60);
+		Assert.True(Host.QuitRequested);
+		Host.QuitRequested = false;
+	}
+
+	[Fact]
+	public void CityAndModeLeadThroughTheSubscriptionGateToAGame()
+	{
+		TestProgram.AtHome();
+		TestProgram.Click("Play");
+		Assert.Contains("London", TestProgram.Labels());
+		TestProgram.Press(KeyCode.RightArrow);
+		TestProgram.Press(KeyCode.LeftArrow);
+
+		TestProgram.Press(KeyCode.DownArrow);
+		TestProgram.Click("Extreme");
+		Assert.Equal(GameMode.EXTREME, Profile.Instance.GameMode);
+		TestProgram.Back();
+
+		TestProgram.Press(KeyCode.Return);
+		Assert.Contains("A subscription is needed to play this.", TestProgram.Labels());
+		Assert.False(Main.Instance.IsInGame);
+
+		// A subscriber (made as only a test can) goes through: the menu city carries the game in along "city-game".
+		((DefaultSubscriptionPlatform)Main.Instance.SubscriptionPlatform).AddSubscription();
+		Host.PressKey(KeyCode.Return);
+		TestProgram.Run(30);
+		Assert.False(Main.Instance.IsInGame);
+		TestProgram.Run(300);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("GameController: Starting EXTREME game on london.", TestProgram.Log.ToString());
+	}
+
+	[Fact]
+	public void OptionsChangeTheSettingsAndSaveThemOnLeaving()
+	{
+		TestProgram.AtHome();
+		bool nightMode = Profile.Instance.IsNightModeOn;
+		bool colorblindMode = Profile.Instance.IsColorblindModeOn;
+		TestProgram.Click("Options");
+		TestProgram.Click("Colorblind mode");
+		Vector2 audio = TestProgram.Label("Full");
+		TestProgram.ClickAt(new Vector2(audio.x - 123.0f, audio.y));   // the audio setting's left arrow
+		Assert.Contains("Minimal", TestProgram.Labels());
+		TestProgram.Click("Night mode");
+		TestProgram.Back();
+
+		// Read back as the next start reads it.
+		ProfileData saved = ProfileData.FromJSON(File.ReadAllBytes(Path.Combine(Host.PersistentDataPath, "profile.json")));
+		Assert.Equal(!nightMode, saved.IsNightModeOn);
+		Assert.Equal(!colorblindMode, saved.IsColorblindModeOn);
+		Assert.True(saved.IsAudioOn && saved.IsAudioMinimal);
+	}
+}
