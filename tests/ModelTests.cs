@@ -4,9 +4,16 @@ using Xunit;
 // A game in London, started as the city screen's Play starts one, under Main as the player runs it.
 public class ModelTests
 {
-	internal static void Frames(int count)
+	private static void Frames(int count)
 	{
 		TestProgram.Run(count);
+	}
+
+	private static Vector2 ScreenPosition(Game game, Station station)
+	{
+		Vector2 global = game.City.CityLayer.LocalToGlobal(station.Position);
+		Vector2 corner = Futile.touchManager.MouseToFutile(Vector3.zero);
+		return (global - corner) * Futile.displayScale;
 	}
 
 	// The mouse pressed on one station, moved across to the other and let go there.
@@ -26,11 +33,13 @@ public class ModelTests
 		Frames(5);
 	}
 
-	private static Vector2 ScreenPosition(Game game, Station station)
+	// Frames until the first passenger has been carried home.
+	internal static void PlayUntilScored(Game game)
 	{
-		Vector2 global = game.City.CityLayer.LocalToGlobal(station.Position);
-		Vector2 corner = Futile.touchManager.MouseToFutile(Vector3.zero);
-		return (global - corner) * Futile.displayScale;
+		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
+		{
+			Frames(1);
+		}
 	}
 
 	[Fact]
@@ -45,10 +54,7 @@ public class ModelTests
 		Assert.True(line.Count > 0);
 		Assert.True(line.TrainCount > 0);
 
-		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
-		{
-			Frames(1);
-		}
+		PlayUntilScored(game);
 		Assert.True(game.Score > 0);
 	}
 
@@ -63,8 +69,9 @@ public class ModelTests
 		}
 		Assert.True(game.IsOver);
 		Assert.Equal(GameScreen.GameOver, game.Screen);
+
 		// The game-over screen comes in.
 		Frames(300);
-		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Game over"));
+		Assert.Contains("Game over", TestProgram.Labels());
 	}
 }

@@ -16,7 +16,7 @@ public class SoundTests
 		bool arrived = false;
 		for (int i = 0; i < 60 * 60 && !(spawned && arrived); i++)
 		{
-			ModelTests.Frames(1);
+			TestProgram.Run(1);
 			foreach (AudioSample sample in GATManager.DefaultPlayer.Samples)
 			{
 				if (earlier.Add(sample))
