@@ -62,8 +62,9 @@ public class ModelTests
 	public void AStationLeftAloneOvercrowdsAndTheGameEnds()
 	{
 		Game game = TestProgram.StartLondon();
-		// No line: passengers pile up until a station overcrowds (in London's fifth day).
-		for (int i = 0; i < 60 * 60 * 4 && game.Screen != GameScreen.GameOver; i++)
+		// No line: passengers pile up until a station overcrowds (in London's fifth day), the clock run fast by its key.
+		TestProgram.Press(KeyCode.RightArrow, 1);
+		for (int i = 0; i < 60 * 60 * 2 && game.Screen != GameScreen.GameOver; i++)
 		{
 			Frames(1);
 		}

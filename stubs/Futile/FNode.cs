@@ -363,9 +363,21 @@ public class FNode
 		UpdateDepthMatrixAlpha(shouldForceDirty, shouldUpdateDepth, shouldUpdateAlpha);
 	}
 
+	private static readonly FMatrix redrawMatrix = new FMatrix();
+
 	protected void UpdateDepthMatrixAlpha(bool shouldForceDirty, bool shouldUpdateDepth, bool shouldUpdateAlpha)
 	{
-		FMatrix newMatrix = concatenatedMatrix;
+		// In the stages' redraw the container's concatenated matrix is already up to date: one product instead of the chain.
+		FMatrix newMatrix;
+		if (Futile.isRedrawingStages && _container != null)
+		{
+			newMatrix = redrawMatrix;
+			newMatrix.ConcatAndCopyValues(_container._concatenatedMatrix, matrix);
+		}
+		else
+		{
+			newMatrix = concatenatedMatrix;
+		}
 		if (!newMatrix.SameValues(_concatenatedMatrix))
 		{
 			_isMatrixDirty = true;

@@ -130,13 +130,18 @@ public class Futile : MonoBehaviour
 		}
 	}
 
+	// True while the stages redraw, top down: each container's concatenated matrix is then up to date before its children's.
+	internal static bool isRedrawingStages;
+
 	private static void RedrawStages(bool shouldForceDirty)
 	{
 		List<FStage> stages = new List<FStage>(_stages);
+		isRedrawingStages = true;
 		for (int i = 0; i < stages.Count; i++)
 		{
 			stages[i].Redraw(shouldForceDirty, false, false);
 		}
+		isRedrawingStages = false;
 	}
 
 	// For the player: one line per visible label on the stages, in drawing order, as
