@@ -187,10 +187,23 @@ namespace UnityEngine
 		{
 		}
 
-		// No image is encoded: callers only write the bytes out.
+		// The pixels as a PNG, encoded by SixLabors.ImageSharp 2.1.13 (top row first, as a PNG keeps them).
 		public byte[] EncodeToPNG()
 		{
-			return new byte[0];
+			using (var image = new SixLabors.ImageSharp.Image<SixLabors.ImageSharp.PixelFormats.Rgba32>(width, height))
+			using (var stream = new System.IO.MemoryStream())
+			{
+				for (int y = 0; y < height; y++)
+				{
+					for (int x = 0; x < width; x++)
+					{
+						Color32 pixel = pixels[(height - 1 - y) * width + x];
+						image[x, y] = new SixLabors.ImageSharp.PixelFormats.Rgba32(pixel.r, pixel.g, pixel.b, pixel.a);
+					}
+				}
+				SixLabors.ImageSharp.ImageExtensions.SaveAsPng(image, stream);
+				return stream.ToArray();
+			}
 		}
 	}
 
