@@ -529,16 +529,11 @@ public class Profile
 	}
 
 	/// <summary>
-	/// A path, not yet taken, where a screenshot or GIF of the given file name can be saved: on the desktop
-	/// when there is one, otherwise in the data folder.
+	/// A path, not yet taken, where a screenshot or GIF of the given file name can be saved, in the data folder.
 	/// </summary>
 	public static string GetUniqueImagePath(string filename)
 	{
-		string folder = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-		if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
-		{
-			folder = Application.persistentDataPath;
-		}
+		string folder = Application.persistentDataPath;
 		if (string.IsNullOrEmpty(folder))
 		{
 			return null;
