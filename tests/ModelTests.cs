@@ -16,16 +16,11 @@ public class ModelTests
 		return (global - corner) * Futile.displayScale;
 	}
 
-	[Fact]
-	public void ADraggedLineCarriesAPassengerHomeAndScores()
+	// The mouse pressed on one station, moved across to the other and let go there.
+	internal static void DragLine(Game game, Station from, Station to)
 	{
-		Game game = TestProgram.StartLondon();
-		Assert.True(game.City.StationCount >= 2);
-		Station from = game.City.GetStation(0);
-		Station to = game.City.GetStation(1);
 		Vector2 a = ScreenPosition(game, from);
 		Vector2 b = ScreenPosition(game, to);
-
 		Host.SetMouse(a.x, a.y, true);
 		Frames(1);
 		for (int i = 1; i <= 20; i++)
@@ -36,16 +31,30 @@ public class ModelTests
 		}
 		Host.SetMouse(b.x, b.y, false);
 		Frames(5);
+	}
+
+	// Frames until the first passenger has been carried home.
+	internal static void PlayUntilScored(Game game)
+	{
+		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
+		{
+			Frames(1);
+		}
+	}
+
+	[Fact]
+	public void ADraggedLineCarriesAPassengerHomeAndScores()
+	{
+		Game game = TestProgram.StartLondon();
+		Assert.True(game.City.StationCount >= 2);
+		DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 
 		Line line = game.City.GetLine(0);
 		Assert.NotNull(line);
 		Assert.True(line.Count > 0);
 		Assert.True(line.TrainCount > 0);
 
-		for (int i = 0; i < 60 * 120 && game.Score == 0; i++)
-		{
-			Frames(1);
-		}
+		PlayUntilScored(game);
 		Assert.True(game.Score > 0);
 	}
 
@@ -60,6 +69,9 @@ public class ModelTests
 		}
 		Assert.True(game.IsOver);
 		Assert.Equal(GameScreen.GameOver, game.Screen);
+
+		// The game-over screen comes in.
+		Frames(300);
+		Assert.Contains("Game over", TestProgram.Labels());
 	}
 }
-
