@@ -8,8 +8,8 @@ public enum LinkState
 	ACTIVE = 4,
 	MOTHBALLED = 8,
 
-	// Links that are really laid down (trains may run on them).
-	CONCRETE = ACTIVE | MOTHBALLED,
-	// Links the player is still making.
-	LIVE = DANGLING | PENDING
+	// Links that are really laid down, all but the dragged end (a line grows by appending to its pending links).
+	CONCRETE = PENDING | ACTIVE | MOTHBALLED,
+	// Links in service or about to be (as Line.LiveLinkCount counts them): mothballing any other link releases it.
+	LIVE = PENDING | ACTIVE
 }
