@@ -93,7 +93,7 @@ public class GameTests
 		TestProgram.Press(KeyCode.Escape, 2);
 		TestProgram.Run(120);
 		TestProgram.ClickAt(TestProgram.Label("Resume"), 2);
-		TestProgram.Run(200);
+		TestProgram.Run(300);   // the menu city's home-game transition first
 		Assert.True(Main.Instance.IsInGame);
 		Assert.True(TestProgram.Labels().Contains("Mon"));
 		TestProgram.Press(KeyCode.Escape, 2);

@@ -36,4 +36,43 @@ public class MenuScreensTests
 		Assert.Contains("Night mode", TestProgram.Labels());
 		TestProgram.Back();
 	}
+
+	[Fact]
+	public void AchievementsListWithTheirStateAndPlayStartsAGameForTheChosenOne()
+	{
+		TestProgram.AtHome();
+		Profile.Instance.CompleteAchievement("london3");   // as a game that carried 1000 passengers does
+		TestProgram.Click("Play");
+		TestProgram.Press(KeyCode.DownArrow);
+		TestProgram.Click("Classic");   // London's achievements are for the classic mode
+		TestProgram.Back();
+		TestProgram.Press(KeyCode.A);
+		Assert.Contains("Challenge", TestProgram.Labels());
+		Assert.Contains("Carry 300 passengers in London.", TestProgram.Labels());
+		Assert.Contains("Keep the London metro running for 30 days.", TestProgram.Labels());
+		Assert.NotNull(TestProgram.Child<UI.Icon>(Main.Instance.Scene.CityStage, icon => icon.IconType == UI.Icon.Type.TICK && icon.isVisible));
+
+		TestProgram.Click("Keep the London metro running for 30 days.");
+		TestProgram.Press(KeyCode.Return, 400);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("GameController: Starting CLASSIC game on london.", TestProgram.Log.ToString());
+		Assert.NotNull(TestProgram.Child<UI.ChallengeModeButton>(Main.Instance.Scene.OverlayStage, button => button.isVisible));
+	}
+
+	[Fact]
+	public void AGameLeftForTheMenuResumesFromHome()
+	{
+		TestProgram.StartLondon();
+		TestProgram.Run(300);
+		TestProgram.AtHome();   // leaves the game by its pause screen's exit to the menu, which archives it
+		Assert.False(Main.Instance.IsInGame);
+		Assert.Equal("london", Profile.Instance.LocalSavedGame.City.Definition.Id);
+
+		TestProgram.Click("Resume", 30);
+		Assert.False(Main.Instance.IsInGame);   // the menu city's home-game transition carries the game in first
+		TestProgram.Run(300);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("Mon", TestProgram.Labels());
+		Assert.Matches("GameController: Starting [A-Z]+ game on london.", TestProgram.Log.ToString());
+	}
 }

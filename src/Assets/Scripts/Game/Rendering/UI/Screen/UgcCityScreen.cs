@@ -173,7 +173,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         leaderboardButton.SetPosition(LeaderboardButtonPosition);
         leaderboardButton.scale = LeaderboardButtonScale;
         leaderboardButton.Color = UI.Constants.BLACK;
-        leaderboardButton.SignalPress += OnLeaderboard;
+        leaderboardButton.SignalRelease += OnLeaderboard;
         infoPanel.AddChild(leaderboardButton);
 
         achievementButton = new IconCircleButton(theme, Icon.Type.ACHIEVEMENT, iconColor, buttonContext);
@@ -181,7 +181,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
         achievementButton.SetPosition(AchievementButtonPosition);
         achievementButton.scale = LeaderboardButtonScale;
         achievementButton.Color = UI.Constants.BLACK;
-        achievementButton.SignalPress += OnAchievement;
+        achievementButton.SignalRelease += OnAchievement;
         infoPanel.AddChild(achievementButton);
         achievementButtonBounceTimer = Profile.Instance.IsTipRequired(AchievementModeIconTip.Type) ? ACHIEVEMENT_BUTTON_BOUNCE_DELAY : -1f;
 
