@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The menu's other screens (FAQ, achievements, leaderboards, daily challenge, credits, studio, resume and the screens
+// only some platforms show), each from the Home screen, driven by the player's mouse and keys and read as `show` reads.
+public class MenuScreensTests
+{
+	[Fact]
+	public void FAQPagesTurnAndTheirDemonstrationRuns()
+	{
+		TestProgram.AtHome();
+		TestProgram.Click("Options");
+		TestProgram.Click("Guide");
+		Assert.Contains("Welcome", TestProgram.Labels());
+
+		// Each page's demonstration builds and edits lines in the live "faq" city while the pages turn (Right), round
+		// to the first again.
+		City faq = UI.FAQInfoPanel.City;
+		string[] titles = { "Your metro", "Building lines", "Extending lines", "Rerouting lines", "Loops", "Upgrades", "Overcrowding", "Welcome" };
+		int pagesWithLines = 0;
+		foreach (string title in titles)
+		{
+			TestProgram.Press(KeyCode.RightArrow, 300);
+			Assert.Contains(title, TestProgram.Labels());
+			pagesWithLines += faq.LineCount > 0 && faq.GetLine(0).LiveLinkCount > 0 ? 1 : 0;
+		}
+		Assert.True(pagesWithLines >= 5, pagesWithLines + " pages showed a line");
+		Assert.True(faq.PeepCount > 0);
+
+		TestProgram.Press(KeyCode.LeftArrow);
+		Assert.Contains("Overcrowding", TestProgram.Labels());
+		TestProgram.Back();
+		Assert.Contains("Night mode", TestProgram.Labels());
+		TestProgram.Back();
+	}
+
+	[Fact]
+	public void AchievementsListWithTheirStateAndPlayStartsAGameForTheChosenOne()
+	{
+		TestProgram.AtHome();
+		Profile.Instance.CompleteAchievement("london3");   // as a game that carried 1000 passengers does
+		TestProgram.Click("Play");
+		TestProgram.Press(KeyCode.DownArrow);
+		TestProgram.Click("Classic");   // London's achievements are for the classic mode
+		TestProgram.Back();
+		TestProgram.Press(KeyCode.A);
+		Assert.Contains("Challenge", TestProgram.Labels());
+		Assert.Contains("Carry 300 passengers in London.", TestProgram.Labels());
+		Assert.Contains("Keep the London metro running for 30 days.", TestProgram.Labels());
+		Assert.NotNull(TestProgram.Child<UI.Icon>(Main.Instance.Scene.CityStage, icon => icon.IconType == UI.Icon.Type.TICK && icon.isVisible));
+
+		TestProgram.Click("Keep the London metro running for 30 days.");
+		TestProgram.Press(KeyCode.Return, 400);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("GameController: Starting CLASSIC game on london.", TestProgram.Log.ToString());
+		Assert.NotNull(TestProgram.Child<UI.ChallengeModeButton>(Main.Instance.Scene.OverlayStage, button => button.isVisible));
+	}
+
+	[Fact]
+	public void AGameLeftForTheMenuResumesFromHome()
+	{
+		TestProgram.StartLondon();
+		TestProgram.Run(300);
+		TestProgram.AtHome();   // leaves the game by its pause screen's exit to the menu, which archives it
+		Assert.False(Main.Instance.IsInGame);
+		Assert.Equal("london", Profile.Instance.LocalSavedGame.City.Definition.Id);
+
+		TestProgram.Click("Resume", 30);
+		Assert.False(Main.Instance.IsInGame);   // the menu city's home-game transition carries the game in first
+		TestProgram.Run(300);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("Mon", TestProgram.Labels());
+		Assert.Matches("GameController: Starting [A-Z]+ game on london.", TestProgram.Log.ToString());
+	}
+}
