@@ -46,6 +46,7 @@ public class MenuTests
 	public void CityAndModeLeadThroughTheSubscriptionGateToAGame()
 	{
 		TestProgram.AtHome();
+		GameMode mode = Profile.Instance.GameMode;
 		TestProgram.Click("Play");
 		Assert.Contains("London", TestProgram.Labels());
 		TestProgram.Press(KeyCode.RightArrow);
@@ -68,6 +69,8 @@ public class MenuTests
 		TestProgram.Run(300);
 		Assert.True(Main.Instance.IsInGame);
 		Assert.Contains("GameController: Starting EXTREME game on london.", TestProgram.Log.ToString());
+		// The other tests' games are played in the mode chosen before.
+		Profile.Instance.GameMode = mode;
 	}
 
 	[Fact]

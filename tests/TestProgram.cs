@@ -61,19 +61,10 @@ static class TestProgram
 		Log.GetStringBuilder().Clear();
 	}
 
-	// A classic London game, as the city screen's Play starts one from the menu (Menu.StartGame with the transitions
-	// skipped). The mode is the profile's: if another test chose another, the mode screen's Classic chooses it back.
+	// A London game, as the city screen's Play starts one from the menu (Menu.StartGame with the transitions skipped).
 	public static Game StartLondon()
 	{
 		AtHome();
-		if (Profile.Instance.GameMode != GameMode.CLASSIC)
-		{
-			Click("Play");
-			Press(KeyCode.DownArrow);
-			Click("Classic");
-			Back();
-			Back();
-		}
 		City city = new City(CityDatabase.Instance["london"], null, 0, false, true);
 		Game game = new Game(Profile.Instance.GameMode, null, city, null, false);
 		Main.Instance.StartGame(game);
