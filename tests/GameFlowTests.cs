@@ -112,10 +112,16 @@ public class GameFlowTests
 		TestProgram.Click("Locomotive", 150);
 		Assert.Equal(1, game.AssetDatabase.GetAvailableAssets(AssetType.Locomotive));
 		Assert.Contains("Choose one of these upgrades.", TestProgram.Labels());
-		int tunnels = game.AssetDatabase.GetAvailableAssets(AssetType.Crossing);
-		TestProgram.Click("Tunnel", 150);
+		// The two are drawn at random from London's four: a tunnel when it is offered, else the first offered.
+		Dictionary<string, AssetType> upgrades = new Dictionary<string, AssetType>
+		{
+			{ "Tunnel", AssetType.Crossing }, { "New line", AssetType.Line }, { "Carriage", AssetType.Carriage }, { "Interchange", AssetType.Interchange }
+		};
+		string upgrade = upgrades.Keys.First(TestProgram.Labels().Contains);
+		int before = game.AssetDatabase.GetAvailableAssets(upgrades[upgrade]);
+		TestProgram.Click(upgrade, 150);
 		Assert.Equal(GameScreen.None, game.Screen);
-		Assert.Equal(tunnels + 1, game.AssetDatabase.GetAvailableAssets(AssetType.Crossing));
+		Assert.Equal(before + 1, game.AssetDatabase.GetAvailableAssets(upgrades[upgrade]));
 
 		// The locomotive dragged from the toolbar onto a station of the first line: the line runs a second train.
 		AssetToolbar toolbar = game.HudScreen.AssetPanel.GetToolbar(AssetToolbarContent.Asset);
