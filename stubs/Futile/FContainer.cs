@@ -129,14 +129,13 @@ public class FContainer : FNode
 		base.Redraw(shouldForceDirty, shouldUpdateDepth, shouldUpdateAlpha);
 		bool forceChildren = shouldForceDirty || wasMatrixDirty;
 		bool alphaChildren = shouldUpdateAlpha || wasAlphaDirty;
-		List<FNode> children = new List<FNode>(_childNodes);
-		for (int i = 0; i < children.Count; i++)
+		for (int i = 0; i < _childNodes.Count; i++)
 		{
 			if (forceChildren || alphaChildren)
 			{
-				children[i].NeedsRedraw = true;
+				_childNodes[i].NeedsRedraw = true;
 			}
-			children[i].Redraw(forceChildren, shouldUpdateDepth, alphaChildren);
+			_childNodes[i].Redraw(forceChildren, shouldUpdateDepth, alphaChildren);
 		}
 	}
 

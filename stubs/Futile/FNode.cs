@@ -256,8 +256,23 @@ public class FNode
 
 	// ### Matrices ###
 
+	// The transform the local matrix was last computed from (subclasses may set the fields directly).
+	private float _matrixX = float.NaN, _matrixY = 0, _matrixScaleX = 1, _matrixScaleY = 1, _matrixRotation = 0;
+	private Vector2 _matrixRotationOrigin = Vector2.zero;
+
 	private void ComputeLocalMatrix(FMatrix m)
 	{
+		if (_x == _matrixX && _y == _matrixY && _scaleX == _matrixScaleX && _scaleY == _matrixScaleY && _rotation == _matrixRotation
+			&& _rotationOrigin == _matrixRotationOrigin)
+		{
+			return;
+		}
+		_matrixX = _x;
+		_matrixY = _y;
+		_matrixScaleX = _scaleX;
+		_matrixScaleY = _scaleY;
+		_matrixRotation = _rotation;
+		_matrixRotationOrigin = _rotationOrigin;
 		float radians = -_rotation * Mathf.Deg2Rad;
 		float cos = Mathf.Cos(radians);
 		float sin = Mathf.Sin(radians);

@@ -191,6 +191,7 @@ public class FTouchManager
 		}
 
 		// Highest priority first; equal priorities keep the order they were added in.
+		Futile.AssignDepths();
 		List<FCapturedTouchableInterface> ordered = new List<FCapturedTouchableInterface>(_touchables);
 		List<int> keys = new List<int>();
 		for (int i = 0; i < ordered.Count; i++)

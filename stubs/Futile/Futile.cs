@@ -73,6 +73,16 @@ public class Futile : MonoBehaviour
 		stage.HandleAddedToStage();
 	}
 
+	// Touch priorities follow the drawing order (assigned when a touch begins, the only time they are read).
+	internal static void AssignDepths()
+	{
+		int depth = 0;
+		for (int i = 0; i < _stages.Count; i++)
+		{
+			depth = _stages[i].AssignDepth(depth);
+		}
+	}
+
 	public void Resize(int width, int height)
 	{
 		screen.Configure(width, height);
@@ -92,13 +102,6 @@ public class Futile : MonoBehaviour
 	private void Update()
 	{
 		screen.Update();
-
-		// Touch priorities follow the drawing order
-		int depth = 0;
-		for (int i = 0; i < _stages.Count; i++)
-		{
-			depth = _stages[i].AssignDepth(depth);
-		}
 
 		touchManager.Update();
 
