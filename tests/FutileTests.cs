@@ -7,6 +7,8 @@ public class FutileTests
 	[Fact]
 	public void AMouseDragScrollsAScrollPanelOnStage()
 	{
+		// The program runs beneath (the tests share it) and sees the mouse too: on Home, where a drag moves nothing of it.
+		TestProgram.AtHome();
 		Assert.NotNull(Futile.instance); // Unity's scene holds Futile; the stand-in makes it on first use
 		FStage stage = new FStage("test");
 		Futile.AddStage(stage);
@@ -29,6 +31,7 @@ public class FutileTests
 		Assert.True(started);
 		Assert.False(panel.IsPressed);
 		Assert.True(last.x > 0.0f);
-		stage.RemoveFromContainer();
+		// Off the stage, so that the panel takes no more touches from the program's player.
+		panel.RemoveFromContainer();
 	}
 }
