@@ -75,4 +75,33 @@ public class MenuScreensTests
 		Assert.Contains("Mon", TestProgram.Labels());
 		Assert.Matches("GameController: Starting [A-Z]+ game on london.", TestProgram.Log.ToString());
 	}
+
+	[Fact]
+	public void TheLeaderboardShowsTheCitysScoresAndItsFiltersSwitch()
+	{
+		TestProgram.AtHome();
+		// Other players' scores, as the service (the GOG stand-in's files in the data folder) holds them.
+		string id = CityDatabase.Instance["london"].GetLeaderboardId(Profile.Instance.GameMode);
+		string scores = Path.Combine(Host.PersistentDataPath, "galaxy", "leaderboards", id + ".txt");
+		for (int i = 1; i <= 20; i++)
+		{
+			File.AppendAllText(scores, "rider" + i + "\tRider" + i + "\t" + (i * 100000) + "\t" + i + "\n");
+		}
+		CityDatabase.Instance["london"].GetLeaderboard(Profile.Instance.GameMode).UploadScore(1, 1);   // as a game's end does
+		TestProgram.Click("Play");
+		TestProgram.Press(KeyCode.UpArrow);
+		Assert.Contains("Passengers", TestProgram.Labels());
+		Assert.Contains("You (Bottom 5%)", TestProgram.Labels());
+		Assert.DoesNotContain("Rider20", TestProgram.Labels());   // around the player: the best are out of reach
+		Assert.Contains("Rider1", TestProgram.Labels());
+
+		UI.IconCircleRadioButton global = TestProgram.Child<UI.IconCircleRadioButton>(Main.Instance.Scene.CityStage,
+			button => TestProgram.Child<UI.Icon>(button, icon => icon.IconType == UI.Icon.Type.GLOBE) != null);
+		TestProgram.ClickAt(TestProgram.OnScreen(global), 30);
+		Assert.Contains("Rider20", TestProgram.Labels());
+		Assert.Contains("2000000 ", TestProgram.Labels());
+		Assert.Contains("You (Bottom 5%)", TestProgram.Labels());
+		TestProgram.Back();
+		TestProgram.Back();
+	}
 }
