@@ -104,4 +104,34 @@ public class MenuScreensTests
 		TestProgram.Back();
 		TestProgram.Back();
 	}
+
+	[Fact]
+	public void TheDailyChallengeShowsItsLeaderboardAndPlayGoesThroughItsGate()
+	{
+		TestProgram.AtHome();
+		TestProgram.Click("Daily Challenge");
+		DailyChallenge challenge = DailyChallenge.Instance;
+		Assert.Contains("Today", TestProgram.Labels());
+		Assert.Contains(LocaleDatabase.Instance.CurrentLocale.GetString(challenge.City.NameId).localString, TestProgram.Labels());
+		Assert.Contains(challenge.Mode == GameMode.EXTREME ? "Extreme" : "Classic", TestProgram.Labels());
+
+		// Its leaderboard (Up): the week's days from Monday, today's raised.
+		TestProgram.Press(KeyCode.UpArrow);
+		Assert.Contains("Passengers", TestProgram.Labels());
+		string today = System.DateTime.UtcNow.ToString("ddd", System.Globalization.CultureInfo.InvariantCulture);
+		Assert.True(TestProgram.Label(today).y > TestProgram.Label(today == "Mon" ? "Tue" : "Mon").y, today + " stands out");
+		TestProgram.Back();
+
+		// Compete: the gate shows its roadblock; a subscriber (MenuTests makes one; it lasts) goes through.
+		TestProgram.Press(KeyCode.Return, 30);
+		Assert.Contains("A subscription is needed to play this.", TestProgram.Labels());
+		((DefaultSubscriptionPlatform)Main.Instance.SubscriptionPlatform).AddSubscription();
+		if (TestProgram.Log.ToString().Contains("Showing the roadblock, subscribed: False"))
+		{
+			TestProgram.Press(KeyCode.Return, 30);
+		}
+		TestProgram.Run(300);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Contains("GameController: Starting " + challenge.Mode + " game on " + challenge.CityId + ".", TestProgram.Log.ToString());
+	}
 }

@@ -59,7 +59,7 @@ public class DailyChallenge
 
 	public int Seed { get; private set; }
 
-	/// The day of the week, from 0 (Sunday, or Monday where the platform's week starts then).
+	/// The day of the week, from 0 (Monday, as the day buttons are labelled: Locale.GetDayLabel).
 	public int DayIndex { get; private set; }
 
 	/// When the day's challenge ends, in seconds since 1970 (UTC); -1 before one is loaded.
@@ -103,8 +103,7 @@ public class DailyChallenge
 		SetState(DailyChallengeState.QueryingChallenge);
 
 		DateTime today = DateTime.UtcNow.Date;
-		DayOfWeek firstDay = Platform.Instance.MustStartWeekOnMonday ? DayOfWeek.Monday : DayOfWeek.Sunday;
-		DayIndex = ((int)today.DayOfWeek - (int)firstDay + DaysInWeek) % DaysInWeek;
+		DayIndex = ((int)today.DayOfWeek - (int)DayOfWeek.Monday + DaysInWeek) % DaysInWeek;
 		DateTime weekStart = today.AddDays(-DayIndex);
 		for (int i = 0; i < DaysInWeek; i++)
 		{
