@@ -134,4 +134,21 @@ public class MenuScreensTests
 		Assert.True(Main.Instance.IsInGame);
 		Assert.Contains("GameController: Starting " + challenge.Mode + " game on " + challenge.CityId + ".", TestProgram.Log.ToString());
 	}
+
+	[Fact]
+	public void TheCreditsShowAndTheirSigilStartsAGameInCanberra()
+	{
+		TestProgram.AtHome();
+		TestProgram.ClickAt(new Vector2(50, 733));   // the back arrow, top left
+		Assert.Contains("Programming", TestProgram.Labels());
+		Assert.Contains("Very special thanks", TestProgram.Labels());
+
+		// The sigil shows from the second visit on.
+		TestProgram.Back();
+		TestProgram.ClickAt(new Vector2(50, 733));
+		UI.SigilButton sigil = TestProgram.Child<UI.SigilButton>(Main.Instance.Scene.CityStage, button => button.isVisible);
+		TestProgram.ClickAt(TestProgram.OnScreen(sigil), 400);
+		Assert.True(Main.Instance.IsInGame);
+		Assert.Matches("GameController: Starting (ZEN|CLASSIC) game on canberra.", TestProgram.Log.ToString());
+	}
 }
