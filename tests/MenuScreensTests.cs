@@ -151,4 +151,48 @@ public class MenuScreensTests
 		Assert.True(Main.Instance.IsInGame);
 		Assert.Matches("GameController: Starting (ZEN|CLASSIC) game on canberra.", TestProgram.Log.ToString());
 	}
+
+	// The menu that Main's controller runs (nothing in the program hands it out).
+	private static Menu TheMenu()
+	{
+		object controller = typeof(Main).GetField("controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Main.Instance);
+		return (Menu)typeof(MenuController).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
+	}
+
+	private static UI.Button IconButton(UI.Icon.Type type)
+	{
+		return TestProgram.Child<UI.Button>(Main.Instance.Scene.CityStage,
+			button => button.isVisible && TestProgram.Child<UI.Icon>(button, icon => icon.IconType == type) != null);
+	}
+
+	[Fact]
+	public void TheStudiosLinksOpenAndItsNewsletterPromptReportsAnEmptyAddress()
+	{
+		TestProgram.AtHome();
+		TestProgram.ClickAt(new Vector2(985, 50));   // the studio's sigil, bottom right
+		Assert.Contains("We make small games about big systems.", TestProgram.Labels());
+		TestProgram.Click("Sign up", 10);
+		TestProgram.ClickAt(TestProgram.OnScreen(IconButton(UI.Icon.Type.FACEBOOK)), 10);
+		TestProgram.ClickAt(TestProgram.OnScreen(IconButton(UI.Icon.Type.TWITTER)), 10);
+		Assert.Contains("Application.OpenURL: https://studio.example/#email-signup", TestProgram.Log.ToString());
+		Assert.Contains("Application.OpenURL: https://facebook.com/examplestudio/", TestProgram.Log.ToString());
+		Assert.Contains("Application.OpenURL: https://twitter.com/MiniMetroGame", TestProgram.Log.ToString());
+
+		// The newsletter prompt, which the studio makes only where a touch keyboard is (not on this platform), opened
+		// as the studio's Sign up opens it there.
+		Menu menu = TheMenu();
+		StudioScreen studio = (StudioScreen)menu.GetScreen(MenuOption.Studio);
+		var prompt = new UI.TouchKeyboardPromptScreen(menu, studio.Scale, StringId.ENTER_EMAIL_PROMPT,
+			(UI.TouchKeyboardPromptScreen.OnKeyboardDone)System.Delegate.CreateDelegate(typeof(UI.TouchKeyboardPromptScreen.OnKeyboardDone), studio, "PostEmailAddress"));
+		prompt.Show();
+		TestProgram.Run(30);
+		Assert.Contains("Enter your email address", TestProgram.Labels());
+		Host.TypeOnKeyboard("");
+		TestProgram.Run(30);
+		Assert.Contains("That email address is not valid.", TestProgram.Labels());
+		Assert.DoesNotContain("Enter your email address", TestProgram.Labels());
+		Assert.Null(menu.ModalScreen);
+		prompt.Release();
+		TestProgram.Back();
+	}
 }

@@ -424,6 +424,12 @@ namespace UnityEngine
 			Input.keysDown.Add(key);
 		}
 
+		// The player types the text into the open on-screen keyboard and is done with it.
+		public static void TypeOnKeyboard(string text)
+		{
+			TouchScreenKeyboard.Type(text);
+		}
+
 		// One frame: time moves on by deltaTime, then FixedUpdate, Update, the coroutines and LateUpdate run.
 		public static void Frame(float deltaTime)
 		{

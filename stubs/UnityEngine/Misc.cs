@@ -18,7 +18,8 @@ namespace UnityEngine
 		EmailAddress = 7
 	}
 
-	// No on-screen keyboard on this platform: isSupported is false and an opened keyboard never shows.
+	// The on-screen keyboard: this platform doesn't offer one (isSupported is false), but one that is opened
+	// shows until the host types into it (Host.TypeOnKeyboard), which finishes it.
 	public class TouchScreenKeyboard
 	{
 		public enum Status
@@ -29,7 +30,11 @@ namespace UnityEngine
 			LostFocus
 		}
 
+		private static TouchScreenKeyboard open;
+
 		public static bool isSupported { get { return false; } }
+
+		public static bool visible { get { return open != null && open.active; } }
 
 		public string text { get; set; }
 		public bool active { get; set; }
@@ -38,12 +43,24 @@ namespace UnityEngine
 		private TouchScreenKeyboard(string text)
 		{
 			this.text = text;
-			status = Status.LostFocus;
+			active = true;
+			status = Status.Visible;
 		}
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{
-			return new TouchScreenKeyboard(text);
+			open = new TouchScreenKeyboard(text);
+			return open;
+		}
+
+		internal static void Type(string text)
+		{
+			if (visible)
+			{
+				open.text = text;
+				open.status = Status.Done;
+				open.active = false;
+			}
 		}
 	}
 
