@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -153,10 +154,14 @@ public class MenuScreensTests
 	}
 
 	// The menu that Main's controller runs (nothing in the program hands it out).
+	private static MenuController TheMenuController()
+	{
+		return (MenuController)typeof(Main).GetField("controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Main.Instance);
+	}
+
 	private static Menu TheMenu()
 	{
-		object controller = typeof(Main).GetField("controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Main.Instance);
-		return (Menu)typeof(MenuController).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
+		return (Menu)typeof(MenuController).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TheMenuController());
 	}
 
 	private static UI.Button IconButton(UI.Icon.Type type)
@@ -194,5 +199,78 @@ public class MenuScreensTests
 		Assert.Null(menu.ModalScreen);
 		prompt.Release();
 		TestProgram.Back();
+	}
+
+	[Fact]
+	public void TheScreensOnlySomePlatformsShowOpenAsTheMenuJoinsThem()
+	{
+		// A game saved here, read back as another device's game would come (the resume screen lists those).
+		TestProgram.StartLondon();
+		TestProgram.Run(60);
+		TestProgram.AtHome();
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(Path.Combine(Host.PersistentDataPath, "game.archive"))))
+		{
+			Profile.Instance.ForeignSavedGames.Add(GameArchive.FromStream(reader));
+		}
+
+		// This platform has no UGC, no foreign archives, no anti-addiction profiles and no loading screen: the screens
+		// go into the menu's array as Menu.CreateScreens puts them there on a platform that has them.
+		Menu menu = TheMenu();
+		MenuScreen[] screens = (MenuScreen[])typeof(Menu).GetField("screens", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(menu);
+		MenuScreen home = screens[(int)MenuOption.Home];
+		Assert.Null(screens[(int)MenuOption.UgcCity]);
+		screens[(int)MenuOption.UgcCity] = new UgcCityScreen(menu);
+		screens[(int)MenuOption.ResumeFromNetwork] = new ResumeScreen(menu);
+		if (GameObject.Find("CADPA Age Icon") == null)
+		{
+			new GameObject("CADPA Age Icon").AddComponent<SpriteRenderer>();   // the age rating the profile platform's scene holds
+		}
+		MenuScreen profileSelect = new ProfileSelectScreen(menu);
+		screens[(int)MenuOption.SelectProfile] = profileSelect;
+		screens[(int)MenuOption.EditProfile] = new ProfileCreateEditScreen(menu, profileSelect.Position, profileSelect.Rotation, profileSelect.Scale);
+		screens[(int)MenuOption.Intro] = new LoadingScreen(menu, profileSelect.Position, profileSelect.Scale, profileSelect.Rotation);
+
+		var seen = new Dictionary<MenuOption, List<string>>();
+		foreach (MenuOption option in new[] { MenuOption.UgcCity, MenuOption.ResumeFromNetwork, MenuOption.SelectProfile, MenuOption.Intro })
+		{
+			menu.SetOption(option);
+			Assert.Same(screens[(int)option], menu.CurrentScreen);
+			TestProgram.Run(200);
+			seen[option] = TestProgram.Labels();
+			if (option == MenuOption.ResumeFromNetwork)
+			{
+				// The delete button asks in its confirmation popup; the cross keeps the game.
+				TestProgram.ClickAt(TestProgram.OnScreen(IconButton(UI.Icon.Type.DELETE_RUBBISH_BIN)), 60);
+				Assert.Contains("Delete this saved game?", TestProgram.Labels());
+				TestProgram.ClickAt(TestProgram.OnScreen(TestProgram.Child<UI.CrossButton>(Main.Instance.Scene.CityStage, button => button.isVisible)), 60);
+				Assert.DoesNotContain("Delete this saved game?", TestProgram.Labels());
+				Assert.Single(Profile.Instance.ForeignSavedGames);
+			}
+			if (option == MenuOption.SelectProfile)
+			{
+				// Create: the platform makes a profile, and its SDK's answer opens the editing screen.
+				TestProgram.Press(KeyCode.Return, 30);
+				Assert.NotNull(Profile.Instance.ActiveAaProfile);
+				TheMenuController().HandleNewAaProfileCreate();   // as Main does on the platform's signal
+				TestProgram.Run(200);
+				Assert.Same(screens[(int)MenuOption.EditProfile], menu.CurrentScreen);
+				seen[MenuOption.EditProfile] = TestProgram.Labels();
+				Profile.Instance.LogoutAaProfile();
+			}
+			menu.SetOption(MenuOption.Home);
+			TestProgram.Run(200);
+		}
+		Assert.Contains("Community", seen[MenuOption.UgcCity]);
+		Assert.Equal(2, seen[MenuOption.ResumeFromNetwork].FindAll(label => label == "London").Count);   // this device's game and the other's
+		Assert.Contains("New profile", seen[MenuOption.SelectProfile]);
+		Assert.Contains("Account ID", seen[MenuOption.EditProfile]);
+		Assert.Contains("Play", seen[MenuOption.Intro]);   // the loading screen moves on to Home by itself
+
+		foreach (MenuOption option in new[] { MenuOption.UgcCity, MenuOption.ResumeFromNetwork, MenuOption.SelectProfile, MenuOption.EditProfile, MenuOption.Intro })
+		{
+			screens[(int)option].Release();
+			screens[(int)option] = null;
+		}
+		Profile.Instance.ForeignSavedGames.Clear();
 	}
 }
