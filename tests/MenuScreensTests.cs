@@ -50,10 +50,10 @@ public class MenuScreensTests
 		TestProgram.Press(KeyCode.A);
 		Assert.Contains("Challenge", TestProgram.Labels());
 		Assert.Contains("Carry 300 passengers in London.", TestProgram.Labels());
-		Assert.Contains("Keep the London metro running for 30 days.", TestProgram.Labels());
+		Assert.Contains("Keep London's metro running for 30 days.", TestProgram.Labels());
 		Assert.NotNull(TestProgram.Child<UI.Icon>(Main.Instance.Scene.CityStage, icon => icon.IconType == UI.Icon.Type.TICK && icon.isVisible));
 
-		TestProgram.Click("Keep the London metro running for 30 days.");
+		TestProgram.Click("Keep London's metro running for 30 days.");
 		TestProgram.Press(KeyCode.Return, 400);
 		Assert.True(Main.Instance.IsInGame);
 		Assert.Contains("GameController: Starting CLASSIC game on london.", TestProgram.Log.ToString());
