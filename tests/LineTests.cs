@@ -154,4 +154,28 @@ public class LineTests
 		Line line = game.City.GetLine(0);
 		Assert.Equal(new[] { Circle, Triangle, Square }, Stations(line));
 	}
+
+	[Fact]
+	public void ALineOverTheRiverWithNoTunnelLeftShowsNoCrossingAndIsNotBuilt()
+	{
+		// London's river runs between the circle (west) and the triangle and square (east); the game starts with
+		// three tunnels (Crossing), which three lines over the river take.
+		Game game = StartLondon(out Station circle, out Station triangle, out Station square);
+		Drag(game, circle.Position, triangle.Position);
+		Drag(game, circle.Position, square.Position);
+		Drag(game, triangle.Position, circle.Position);
+		Assert.Equal(3, game.City.LineCount);
+		Assert.Equal(0, game.AssetDatabase.GetAvailableAssets(AssetType.Crossing));
+		TestProgram.Log.GetStringBuilder().Clear();
+
+		// The first line's handle at the circle, dragged round and over the river to the square.
+		Line line = game.City.GetLine(0);
+		Terminator terminator = line.GetTerminator(0);
+		Assert.Same(circle, terminator.AnchoredStop.Station);
+		Drag(game, terminator.HandleCentre, new Vector2(-200, -100), square.Position);
+
+		Assert.Contains("Showing error NoCrossing", TestProgram.Log.ToString());
+		Assert.Equal(new[] { Circle, Triangle }, Stations(line));
+		Assert.False(square.IsOnLine(line));
+	}
 }
