@@ -96,9 +96,9 @@ public class GameScreensTests
 		Assert.Equal(GameScreen.Pause, game.Screen);
 		TestProgram.ClickAt(TestProgram.Label("Resume", game.Layer), 90);
 
-		// A line a day, at double speed, gives the timelapse its frames.
+		// A line a day, at double speed, gives the timelapse its frames (a day whose drag changed nothing adds none).
 		TestProgram.Press(KeyCode.RightArrow, 2);
-		for (int day = 0; day < 4; day++)
+		for (int day = 0; day < 8 && game.Movie.FrameCount < 5; day++)
 		{
 			Drag(StationAt(game, day % 3), StationAt(game, game.City.StationCount - 1));
 			for (int before = game.City.Clock.Day; game.City.Clock.Day == before;)
