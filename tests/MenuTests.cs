@@ -85,6 +85,19 @@ public class MenuTests
 		TestProgram.ClickAt(new Vector2(audio.x - 123.0f, audio.y));   // the audio setting's left arrow
 		Assert.Contains("Minimal", TestProgram.Labels());
 		TestProgram.Click("Night mode");
+		// Language: of the locales shipped only English is selectable, so its select offers nothing else to change to.
+		Assert.Contains("English", TestProgram.Labels());
+
+		// Resolution: the select's right arrow, then the screen's timer applies it through Main.SetResolution.
+		Vector2 resolution = TestProgram.Label("1024x768");
+		TestProgram.ClickAt(new Vector2(resolution.x + 123.0f, resolution.y), 300);   // the resolution's right arrow
+		Assert.Equal((1280, 800), (Screen.width, Screen.height));
+		JSON.Dictionary local = (JSON.Dictionary)JSON.LoadFromString(File.ReadAllText(Path.Combine(Host.PersistentDataPath, "local.json")));
+		Assert.Equal((1280, 800), (local.GetInt("screenWidth", 0), local.GetInt("screenHeight", 0)));
+		// Back to the size the other tests click on.
+		resolution = TestProgram.Label("1280x800");
+		TestProgram.ClickAt(new Vector2(resolution.x - 123.0f, resolution.y), 300);
+		Assert.Equal((1024, 768), (Screen.width, Screen.height));
 		TestProgram.Back();
 
 		// Read back as the next start reads it.
