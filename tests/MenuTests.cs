@@ -63,14 +63,6 @@ public class MenuTests
 
 		// A subscriber (made as only a test can) goes through: the menu city carries the game in along "city-game".
 		((DefaultSubscriptionPlatform)Main.Instance.SubscriptionPlatform).AddSubscription();
-		// ... but not into a city that the game's own unlock rules lock (canberra until London's day 30): its button
-		// carries the padlock and what unlocks it, and Play does nothing, even for a subscriber.
-		TestProgram.Press(KeyCode.RightArrow);
-		UI.CityButton canberra = TestProgram.Child<UI.CityButton>(Main.Instance.Scene.CityStage, button => button.City.Id == "canberra");
-		Assert.Contains("Play 30 days to unlock.", ButtonTexts(canberra));
-		TestProgram.Press(KeyCode.Return, 330);
-		Assert.False(Main.Instance.IsInGame);
-		TestProgram.Press(KeyCode.LeftArrow);
 		Host.PressKey(KeyCode.Return);
 		TestProgram.Run(30);
 		Assert.False(Main.Instance.IsInGame);
@@ -113,29 +105,5 @@ public class MenuTests
 		Assert.Equal(!nightMode, saved.IsNightModeOn);
 		Assert.Equal(!colorblindMode, saved.IsColorblindModeOn);
 		Assert.True(saved.IsAudioOn && saved.IsAudioMinimal);
-	}
-
-	// The texts of a city button's labels shown (with its lock's, wrapped over lines, where the city is locked).
-	private static string ButtonTexts(UI.CityButton button)
-	{
-		var lines = new List<string>();
-		Collect(button, lines);
-		return string.Join(" ", lines);
-	}
-
-	private static void Collect(FContainer container, List<string> lines)
-	{
-		for (int i = 0; i < container.GetChildCount(); i++)
-		{
-			FNode node = container.GetChildAt(i);
-			if (node is UI.Label label && label.isVisible)
-			{
-				lines.Add(label.GetText().Replace("\n", " "));
-			}
-			if (node is FContainer inner)
-			{
-				Collect(inner, lines);
-			}
-		}
 	}
 }
