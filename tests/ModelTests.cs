@@ -56,6 +56,11 @@ public class ModelTests
 
 		PlayUntilScored(game);
 		Assert.True(game.Score > 0);
+		// The HUD's score shows it.
+		Frames(60);
+		FLabel score = TestProgram.Child<FLabel>(game.HudScreen.ScoreWidget, label => true);
+		Assert.True(game.HudScreen.ScoreWidget.isVisible);
+		Assert.Equal(game.Score.ToString(), score.GetText());
 	}
 
 	[Fact]
