@@ -16,7 +16,12 @@ public class GameFlowTests
 	// Where a station sits on the screen, in the player's pixels.
 	private static Vector2 At(Game game, Station station)
 	{
-		Vector2 global = game.City.CityLayer.LocalToGlobal(station.Position);
+		return At(game, station.Position);
+	}
+
+	private static Vector2 At(Game game, Vector2 position)
+	{
+		Vector2 global = game.City.CityLayer.LocalToGlobal(position);
 		return new Vector2(global.x * Futile.displayScale + 0.5f * Futile.screen.pixelWidth,
 			global.y * Futile.displayScale + 0.5f * Futile.screen.pixelHeight);
 	}
@@ -156,9 +161,18 @@ public class GameFlowTests
 		Assert.Equal(3, game.City.StationCount);
 		Assert.DoesNotContain("Drag from a station to\\nstart a line.", TestProgram.Labels());
 
-		// The square joined: the HUD's assets show and stations spawn by themselves again.
-		Drag(At(game, game.City.GetStationById(1)), At(game, game.City.GetStationById(2)));
+		// The extend tip drags from the line's free end to the square, with both its texts.
+		RunUntil(() => TestProgram.Labels().Contains("Release on a station\\nto connect it."), 1800);
+		Assert.Contains("Drag the end of a line\\nto extend it.", TestProgram.Labels());
+
+		// The line's end at the circle, dragged out and round to the square: the line takes it, the tip goes, the
+		// HUD's assets show and stations spawn by themselves again.
+		Line line = game.City.GetLine(0);
+		Terminator end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
+		Drag(At(game, end.HandleCentre), At(game, new Vector2(-200, -100)), At(game, game.City.GetStationById(2)));
 		TestProgram.Run(120);
+		Assert.True(game.City.GetStationById(2).IsConnectedToLine(line));
+		Assert.DoesNotContain("Drag the end of a line\\nto extend it.", TestProgram.Labels());
 		Assert.Equal(3, Stations(game).Count(s => s.LineCount > 0));
 		Assert.True(game.IsAutoStationSpawningEnabled);
 		Assert.True(game.CanStationsOvercrowd);
