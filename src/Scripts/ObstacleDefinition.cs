@@ -38,6 +38,8 @@ public class ObstacleDefinition
 		BodyGeo = Path.Fill(FFillType.Concave) ?? Path.Fill();
 		float outlineWidth = cityDefinition.Theme.WaterColor.OutlineWidth;
 		EdgeGeo = outlineWidth > 0.0f ? Path.Stroke(new FSolidBrush(outlineWidth), FStrokePosition.CENTER) : null;
+		BodyGeo.Build();
+		EdgeGeo?.Build();
 	}
 
 	/// <summary>
