@@ -14,5 +14,7 @@ public class StartTests
 		Assert.Contains("Drag from a station to\\nstart a line.", TestProgram.FirstScreen);
 		Assert.Contains("Release on another\\nstation to build the\\nline.", TestProgram.FirstScreen);
 		Assert.Contains("Mon", TestProgram.FirstScreen);
+		// Every geometry made on the way (the cities' water, the icons) had its scaffold to build on.
+		Assert.DoesNotContain("Assertion failed.", TestProgram.FirstLog);
 	}
 }
