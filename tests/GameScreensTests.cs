@@ -101,7 +101,8 @@ public class GameScreensTests
 		for (int day = 0; day < 8 && game.Movie.FrameCount < 5; day++)
 		{
 			Drag(StationAt(game, day % 3), StationAt(game, game.City.StationCount - 1));
-			for (int before = game.City.Clock.Day; game.City.Clock.Day == before;)
+			// (The clock stops for the week's new asset or at game over: no frame comes then.)
+			for (int before = game.City.Clock.Day; game.City.Clock.Day == before && game.Screen == GameScreen.None;)
 			{
 				TestProgram.Run(10);
 			}
