@@ -96,11 +96,14 @@ public class GameScreensTests
 		Assert.Equal(GameScreen.Pause, game.Screen);
 		TestProgram.ClickAt(TestProgram.Label("Resume", game.Layer), 90);
 
-		// A line a day, at double speed, gives the timelapse its frames (a day whose drag changed nothing adds none).
+		// A line a day, at double speed, gives the timelapse its frames (a day whose drag changed nothing adds none);
+		// once no line is left, the first line's end is dragged on to the newest station.
 		TestProgram.Press(KeyCode.RightArrow, 2);
 		for (int day = 0; day < 8 && game.Movie.FrameCount < 5; day++)
 		{
-			Drag(StationAt(game, day % 3), StationAt(game, game.City.StationCount - 1));
+			Vector2 from = game.AssetDatabase.GetAvailableAssets(AssetType.Line) > 0 ? StationAt(game, day % 3)
+				: TestProgram.OnScreen(game.City.CityLayer.StationLayer, game.City.GetLine(0).GetTerminator(1).HandleCentre);
+			Drag(from, StationAt(game, game.City.StationCount - 1));
 			// (The clock stops for the week's new asset or at game over: no frame comes then.)
 			for (int before = game.City.Clock.Day; game.City.Clock.Day == before && game.Screen == GameScreen.None;)
 			{
