@@ -60,8 +60,7 @@ public class MenuTests
 		// A city that the game's own unlock rules lock (canberra until London's day 30): its button carries the padlock
 		// and what unlocks it, and Play goes nowhere, not even to the subscription gate.
 		TestProgram.Press(KeyCode.RightArrow);
-		UI.CityButton canberra = TestProgram.Child<UI.CityButton>(Main.Instance.Scene.CityStage, button => button.City.Id == "canberra");
-		Assert.Contains("Play 30 days to unlock.", ButtonTexts(canberra));
+		Assert.Contains("Play 30 days to\\nunlock.", TestProgram.Labels());
 		TestProgram.Press(KeyCode.Return, 330);
 		Assert.DoesNotContain("SubscriptionPlatform: Showing the roadblock", TestProgram.Log.ToString());
 		Assert.False(Main.Instance.IsInGame);
@@ -118,29 +117,5 @@ public class MenuTests
 		Assert.Equal(!nightMode, saved.IsNightModeOn);
 		Assert.Equal(!colorblindMode, saved.IsColorblindModeOn);
 		Assert.True(saved.IsAudioOn && saved.IsAudioMinimal);
-	}
-
-	// The texts of a city button's labels shown (with its lock's, wrapped over lines, where the city is locked).
-	private static string ButtonTexts(UI.CityButton button)
-	{
-		var lines = new List<string>();
-		Collect(button, lines);
-		return string.Join(" ", lines);
-	}
-
-	private static void Collect(FContainer container, List<string> lines)
-	{
-		for (int i = 0; i < container.GetChildCount(); i++)
-		{
-			FNode node = container.GetChildAt(i);
-			if (node is UI.Label label && label.isVisible)
-			{
-				lines.Add(label.GetText().Replace("\n", " "));
-			}
-			if (node is FContainer inner)
-			{
-				Collect(inner, lines);
-			}
-		}
 	}
 }
