@@ -53,13 +53,12 @@ public class CityDatabase
     {
         foreach (string ugcPath in ugcPaths)
         {
-            string cityPath = System.IO.Path.Combine(ugcPath, "city.json");
-            if (!System.IO.File.Exists(cityPath))
+            if (!JSON.LoadUgcFile(ugcPath, "city.json", out object parsed))
             {
                 continue;
             }
             string ugcId = System.IO.Path.GetFileName(ugcPath);
-            JSON.Dictionary dictionary = JSON.LoadFromString(System.IO.File.ReadAllText(cityPath)) as JSON.Dictionary;
+            JSON.Dictionary dictionary = parsed as JSON.Dictionary;
             CityDefinition cityDefinition = Add(CityDefinition.FromUGC(dictionary, ugcId, false, ugcPath));
             if (cityDefinition != null)
             {

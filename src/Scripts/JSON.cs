@@ -31,6 +31,17 @@ public static class JSON
 	}
 
 	/// <summary>
+	/// Parses a UGC folder's JSON file (e.g. "themes.json") into value (null if invalid). False if the folder has none.
+	/// </summary>
+	public static bool LoadUgcFile(string ugcPath, string fileName, out object value)
+	{
+		string path = System.IO.Path.Combine(ugcPath, fileName);
+		bool exists = System.IO.File.Exists(path);
+		value = exists ? LoadFromString(System.IO.File.ReadAllText(path)) : null;
+		return exists;
+	}
+
+	/// <summary>
 	/// Wraps a value parsed by MiniJSON: dictionaries and lists become JSON.Dictionary and JSON.Array.
 	/// </summary>
 	public static object ToObject(object value)

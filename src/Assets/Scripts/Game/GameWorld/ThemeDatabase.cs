@@ -48,13 +48,12 @@ public class ThemeDatabase
 	{
 		foreach (string ugcPath in ugcPaths)
 		{
-			string themesPath = System.IO.Path.Combine(ugcPath, "themes.json");
-			if (!System.IO.File.Exists(themesPath))
+			if (!JSON.LoadUgcFile(ugcPath, "themes.json", out object parsed))
 			{
 				continue;
 			}
 			string ugcId = System.IO.Path.GetFileName(ugcPath);
-			JSON.Array themesArray = JSON.LoadFromString(System.IO.File.ReadAllText(themesPath)) as JSON.Array;
+			JSON.Array themesArray = parsed as JSON.Array;
 			if (themesArray == null)
 			{
 				Metro.Debug.Log("ThemeDatabase: Failed to parse UGC themes in {0}.", ugcId);

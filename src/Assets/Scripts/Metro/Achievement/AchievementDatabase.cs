@@ -43,13 +43,12 @@ public class AchievementDatabase
 	{
 		foreach (string ugcPath in ugcPaths)
 		{
-			string achievementsPath = System.IO.Path.Combine(ugcPath, "achievements.json");
-			if (!System.IO.File.Exists(achievementsPath))
+			if (!JSON.LoadUgcFile(ugcPath, "achievements.json", out object parsed))
 			{
 				continue;
 			}
 			string ugcId = System.IO.Path.GetFileName(ugcPath);
-			JSON.Array achievementsArray = JSON.LoadFromString(System.IO.File.ReadAllText(achievementsPath)) as JSON.Array;
+			JSON.Array achievementsArray = parsed as JSON.Array;
 			if (achievementsArray == null)
 			{
 				Metro.Debug.Log("AchievementDatabase: Failed to parse UGC achievements in {0}.", ugcId);

@@ -35,13 +35,12 @@ public partial class AudioDatabase
 	{
 		foreach (string ugcPath in ugcPaths)
 		{
-			string audioPath = System.IO.Path.Combine(ugcPath, "audio.json");
-			if (!System.IO.File.Exists(audioPath))
+			if (!JSON.LoadUgcFile(ugcPath, "audio.json", out object parsed))
 			{
 				continue;
 			}
 			string ugcId = System.IO.Path.GetFileName(ugcPath);
-			JSON.Dictionary dictionary = JSON.LoadFromString(System.IO.File.ReadAllText(audioPath)) as JSON.Dictionary;
+			JSON.Dictionary dictionary = parsed as JSON.Dictionary;
 			if (dictionary == null)
 			{
 				Metro.Debug.Log("AudioDatabase: Failed to parse UGC audio loadouts in {0}.", ugcId);
