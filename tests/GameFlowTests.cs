@@ -21,29 +21,7 @@ public class GameFlowTests
 
 	private static Vector2 At(Game game, Vector2 position)
 	{
-		Vector2 global = game.City.CityLayer.LocalToGlobal(position);
-		return new Vector2(global.x * Futile.displayScale + 0.5f * Futile.screen.pixelWidth,
-			global.y * Futile.displayScale + 0.5f * Futile.screen.pixelHeight);
-	}
-
-	// The mouse pressed at the first point, moved through the others in steps and let go at the last.
-	private static void Drag(params Vector2[] points)
-	{
-		Vector2 a = points[0];
-		Host.SetMouse(a.x, a.y, true);
-		TestProgram.Run(2);
-		foreach (Vector2 b in points.Skip(1))
-		{
-			for (int i = 1; i <= 10; i++)
-			{
-				Vector2 p = a + (b - a) * (i / 10.0f);
-				Host.SetMouse(p.x, p.y, null);
-				TestProgram.Run(1);
-			}
-			a = b;
-		}
-		Host.SetMouse(a.x, a.y, false);
-		TestProgram.Run(2);
+		return TestProgram.OnScreen(game.City.CityLayer.StationLayer, position);
 	}
 
 	// Stations on no line get a new line through them, from the nearest station on a line (as far as lines last).
@@ -63,7 +41,7 @@ public class GameFlowTests
 			loose.Remove(current);
 			path.Add(current);
 		}
-		Drag(path.Select(s => At(game, s)).ToArray());
+		TestProgram.Drag(path.Select(s => At(game, s)).ToArray());
 	}
 
 	// A London game whose clock runs fast (the Right arrow, once the clock has started).
@@ -133,7 +111,7 @@ public class GameFlowTests
 		Line line = game.City.GetLine(0);
 		int trains = line.TrainCount;
 		Station station = Stations(game).First(s => s.IsConnectedToLine(line));
-		Drag(TestProgram.OnScreen(toolbar.GetButton(AssetType.Locomotive)), At(game, station));
+		TestProgram.Drag(new[] { TestProgram.OnScreen(toolbar.GetButton(AssetType.Locomotive)), At(game, station) });
 		TestProgram.Run(30);
 		Assert.Equal(trains + 1, line.TrainCount);
 		Assert.Equal(0, game.AssetDatabase.GetAvailableAssets(AssetType.Locomotive));
@@ -155,7 +133,7 @@ public class GameFlowTests
 		Assert.Equal(2, game.City.StationCount);
 
 		// The first line, from the circle to the triangle: the build tip goes and a square station comes.
-		Drag(At(game, game.City.GetStationById(0)), At(game, game.City.GetStationById(1)));
+		TestProgram.Drag(new[] { At(game, game.City.GetStationById(0)), At(game, game.City.GetStationById(1)) });
 		TestProgram.Run(60);
 		Assert.Equal(1, game.City.LineCount);
 		Assert.Equal(3, game.City.StationCount);
@@ -169,7 +147,7 @@ public class GameFlowTests
 		// HUD's assets show and stations spawn by themselves again.
 		Line line = game.City.GetLine(0);
 		Terminator end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
-		Drag(At(game, end.HandleCentre), At(game, new Vector2(-200, -100)), At(game, game.City.GetStationById(2)));
+		TestProgram.Drag(new[] { At(game, end.HandleCentre), At(game, new Vector2(-200, -100)), At(game, game.City.GetStationById(2)) });
 		TestProgram.Run(120);
 		Assert.True(game.City.GetStationById(2).IsConnectedToLine(line));
 		Assert.DoesNotContain("Drag the end of a line\\nto extend it.", TestProgram.Labels());

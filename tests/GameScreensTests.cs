@@ -63,21 +63,6 @@ public class GameScreensTests
 		return TestProgram.OnScreen(game.City.CityLayer.StationLayer, game.City.GetStation(index).Position);
 	}
 
-	// A line drawn by the mouse from one station to another.
-	private static void Drag(Vector2 from, Vector2 to)
-	{
-		Host.SetMouse(from.x, from.y, true);
-		TestProgram.Run(2);
-		for (int i = 1; i <= 10; i++)
-		{
-			Vector2 at = from + (to - from) * (i / 10f);
-			Host.SetMouse(at.x, at.y, null);
-			TestProgram.Run(1);
-		}
-		Host.SetMouse(to.x, to.y, false);
-		TestProgram.Run(10);
-	}
-
 	[Fact]
 	public void PhotoAndGifScreensSaveIntoTheDataFolder()
 	{
@@ -103,7 +88,8 @@ public class GameScreensTests
 		{
 			Vector2 from = game.AssetDatabase.GetAvailableAssets(AssetType.Line) > 0 ? StationAt(game, day % 3)
 				: TestProgram.OnScreen(game.City.CityLayer.StationLayer, game.City.GetLine(0).GetTerminator(1).HandleCentre);
-			Drag(from, StationAt(game, game.City.StationCount - 1));
+			TestProgram.Drag(new[] { from, StationAt(game, game.City.StationCount - 1) });
+			TestProgram.Run(8);
 			// (The clock stops for the week's new asset or at game over: no frame comes then.)
 			for (int before = game.City.Clock.Day; game.City.Clock.Day == before && game.Screen == GameScreen.None;)
 			{

@@ -9,31 +9,14 @@ public class LineTests
 	// Where a point of the city is on the screen, in the player's pixels.
 	private static Vector2 OnScreen(Game game, Vector2 local)
 	{
-		Vector2 global = game.City.CityLayer.LocalToGlobal(local);
-		Vector2 corner = Futile.touchManager.MouseToFutile(Vector3.zero);
-		return (global - corner) * Futile.displayScale;
+		return TestProgram.OnScreen(game.City.CityLayer.StationLayer, local);
 	}
 
 	// The mouse pressed at the first point of the city, moved through the others and let go at the last.
 	private static void Drag(Game game, params Vector2[] points)
 	{
-		Vector2 start = OnScreen(game, points[0]);
-		Host.SetMouse(start.x, start.y, true);
-		TestProgram.Run(1);
-		for (int k = 1; k < points.Length; k++)
-		{
-			Vector2 from = OnScreen(game, points[k - 1]);
-			Vector2 to = OnScreen(game, points[k]);
-			for (int i = 1; i <= 20; i++)
-			{
-				Vector2 p = from + (to - from) * (i / 20.0f);
-				Host.SetMouse(p.x, p.y, null);
-				TestProgram.Run(1);
-			}
-		}
-		Vector2 end = OnScreen(game, points[points.Length - 1]);
-		Host.SetMouse(end.x, end.y, false);
-		TestProgram.Run(60);
+		TestProgram.Drag(System.Array.ConvertAll(points, point => OnScreen(game, point)), 20);
+		TestProgram.Run(58);
 	}
 
 	// The line's stations in order, as its built links run.

@@ -9,28 +9,11 @@ public class ModelTests
 		TestProgram.Run(count);
 	}
 
-	private static Vector2 ScreenPosition(Game game, Station station)
-	{
-		Vector2 global = game.City.CityLayer.LocalToGlobal(station.Position);
-		Vector2 corner = Futile.touchManager.MouseToFutile(Vector3.zero);
-		return (global - corner) * Futile.displayScale;
-	}
-
 	// The mouse pressed on one station, moved across to the other and let go there.
 	internal static void DragLine(Game game, Station from, Station to)
 	{
-		Vector2 a = ScreenPosition(game, from);
-		Vector2 b = ScreenPosition(game, to);
-		Host.SetMouse(a.x, a.y, true);
-		Frames(1);
-		for (int i = 1; i <= 20; i++)
-		{
-			Vector2 p = a + (b - a) * (i / 20.0f);
-			Host.SetMouse(p.x, p.y, null);
-			Frames(1);
-		}
-		Host.SetMouse(b.x, b.y, false);
-		Frames(5);
+		TestProgram.Drag(new[] { TestProgram.OnScreen(game.City.CityLayer.StationLayer, from.Position), TestProgram.OnScreen(game.City.CityLayer.StationLayer, to.Position) }, 20);
+		Frames(3);
 	}
 
 	// Frames until the first passenger has been carried home.

@@ -143,6 +143,26 @@ static class TestProgram
 		return null;
 	}
 
+	// The mouse pressed at the first point on the screen, moved through the others in steps and let go at the last.
+	public static void Drag(Vector2[] points, int steps = 10)
+	{
+		Vector2 a = points[0];
+		Host.SetMouse(a.x, a.y, true);
+		Run(2);
+		for (int k = 1; k < points.Length; k++)
+		{
+			for (int i = 1; i <= steps; i++)
+			{
+				Vector2 p = a + (points[k] - a) * ((float)i / steps);
+				Host.SetMouse(p.x, p.y, null);
+				Run(1);
+			}
+			a = points[k];
+		}
+		Host.SetMouse(a.x, a.y, false);
+		Run(2);
+	}
+
 	// Presses and releases the mouse on the label showing the text, then lets the screen's transition run.
 	public static void Click(string text, int framesAfter = 150)
 	{
