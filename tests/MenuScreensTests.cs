@@ -63,8 +63,14 @@ public class MenuScreensTests
 	[Fact]
 	public void AGameLeftForTheMenuResumesFromHome()
 	{
-		TestProgram.StartLondon();
+		// Left on its Tuesday (the clock run fast by its key).
+		Game game = TestProgram.StartLondon();
 		TestProgram.Run(300);
+		TestProgram.Press(KeyCode.RightArrow, 2);
+		for (int i = 0; i < 3000 && game.City.Clock.DayOfTheWeek == 0; i++)
+		{
+			TestProgram.Run(1);
+		}
 		TestProgram.AtHome();   // leaves the game by its pause screen's exit to the menu, which archives it
 		Assert.False(Main.Instance.IsInGame);
 		Assert.Equal("london", Profile.Instance.LocalSavedGame.City.Definition.Id);
@@ -73,7 +79,7 @@ public class MenuScreensTests
 		Assert.False(Main.Instance.IsInGame);   // the menu city's home-game transition carries the game in first
 		TestProgram.Run(300);
 		Assert.True(Main.Instance.IsInGame);
-		Assert.Contains("Mon", TestProgram.Labels());
+		Assert.Contains("Tue", TestProgram.Labels());
 		Assert.Matches("GameController: Starting [A-Z]+ game on london.", TestProgram.Log.ToString());
 	}
 

@@ -44,6 +44,11 @@ public class ModelTests
 		FLabel score = TestProgram.Child<FLabel>(game.HudScreen.ScoreWidget, label => true);
 		Assert.True(game.HudScreen.ScoreWidget.isVisible);
 		Assert.Equal(game.Score.ToString(), score.GetText());
+
+		// Paused and resumed (Escape, Escape), the game shows its score on the screen again.
+		TestProgram.Press(KeyCode.Escape, 90);
+		TestProgram.Press(KeyCode.Escape, 90);
+		Assert.InRange(TestProgram.OnScreen(score).y, 0, Screen.height);
 	}
 
 	[Fact]
