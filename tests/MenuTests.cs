@@ -60,6 +60,7 @@ public class MenuTests
 		// A city that the game's own unlock rules lock (canberra until London's day 30): its button carries the padlock
 		// and what unlocks it, and Play goes nowhere, not even to the subscription gate.
 		TestProgram.Press(KeyCode.RightArrow);
+		Assert.Contains("Canberra", TestProgram.Labels());
 		Assert.Contains("Play 30 days to\\nunlock.", TestProgram.Labels());
 		TestProgram.Press(KeyCode.Return, 330);
 		Assert.DoesNotContain("SubscriptionPlatform: Showing the roadblock", TestProgram.Log.ToString());
