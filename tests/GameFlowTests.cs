@@ -180,7 +180,11 @@ public class GameFlowTests
 		Assert.Contains("GOGPlatform: Uploading " + game.Score + " in " + game.City.Clock.Day + " days to " + leaderboard.Id + ".", TestProgram.Log.ToString());
 		Assert.Contains(Galaxy.DownloadScores(leaderboard.Id), score => score.PlayerId == Galaxy.PlayerId && score.Score >= game.Score);
 
-		TestProgram.Click("Menu", 300);
+		// Menu, clicked where the player sees it (the screen turned about the overcrowded station), leaves for the menu.
+		Assert.InRange(TestProgram.Label("Game over").y, 0, Screen.height);
+		Vector2 menu = TestProgram.Label("Menu");
+		Assert.InRange(menu.y, 0, Screen.height);
+		TestProgram.ClickAt(menu, 300);
 		Assert.False(Main.Instance.IsInGame);
 	}
 

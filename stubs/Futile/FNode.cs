@@ -280,9 +280,9 @@ public class FNode
 		m.b = sin * _scaleX;
 		m.c = -sin * _scaleY;
 		m.d = cos * _scaleY;
-		// Rotate and scale about rotationOrigin: p = pos + M(v + o) - S(o)
-		m.tx = _x + m.a * _rotationOrigin.x + m.c * _rotationOrigin.y - _scaleX * _rotationOrigin.x;
-		m.ty = _y + m.b * _rotationOrigin.x + m.d * _rotationOrigin.y - _scaleY * _rotationOrigin.y;
+		// Rotate about rotationOrigin: p = pos + M(v - o) + S(o)
+		m.tx = _x - m.a * _rotationOrigin.x - m.c * _rotationOrigin.y + _scaleX * _rotationOrigin.x;
+		m.ty = _y - m.b * _rotationOrigin.x - m.d * _rotationOrigin.y + _scaleY * _rotationOrigin.y;
 	}
 
 	// The node's own transform (its space to its container's space).
