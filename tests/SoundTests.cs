@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-using GAudio;
 using Xunit;
 
-// A running game's events reach the audio modules, which hand their samples to the sound device.
+// A running game's events reach the audio modules, which hand their samples to the sound device (it logs each one).
 public class SoundTests
 {
 	[Fact]
@@ -10,23 +8,13 @@ public class SoundTests
 	{
 		Game game = TestProgram.StartLondon();
 		ModelTests.DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
-		HashSet<AudioSample> earlier = new HashSet<AudioSample>(GATManager.DefaultPlayer.Samples);
+		TestProgram.Log.GetStringBuilder().Clear();
 
-		bool spawned = false;
-		bool arrived = false;
-		for (int i = 0; i < 60 * 60 && !(spawned && arrived); i++)
+		for (int i = 0; i < 60 && !(TestProgram.Log.ToString().Contains("GATPlayer: playing StationSpawn_") && TestProgram.Log.ToString().Contains("GATPlayer: playing TrainArrives")); i++)
 		{
-			TestProgram.Run(1);
-			foreach (AudioSample sample in GATManager.DefaultPlayer.Samples)
-			{
-				if (earlier.Add(sample))
-				{
-					spawned |= sample.Name.StartsWith("StationSpawn_");
-					arrived |= sample.Name == "TrainArrives";
-				}
-			}
+			TestProgram.Run(60);
 		}
-		Assert.True(spawned);
-		Assert.True(arrived);
+		Assert.Contains("GATPlayer: playing StationSpawn_", TestProgram.Log.ToString());
+		Assert.Contains("GATPlayer: playing TrainArrives", TestProgram.Log.ToString());
 	}
 }

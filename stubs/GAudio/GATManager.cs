@@ -1,7 +1,5 @@
 // Stand-in for G-Audio's GATManager and GATPlayer (outside code: the sample player that mixes the game's sounds
-// on the sound card). It plays nothing: the player keeps the latest samples it is given.
-using System.Collections.Generic;
-
+// on the sound card). It plays nothing: as a device's output, the player logs each sample it is given.
 namespace GAudio
 {
 	public static class GATManager
@@ -11,23 +9,9 @@ namespace GAudio
 
 	public class GATPlayer
 	{
-		private const int MaxKeptSamples = 256;
-
-		private readonly List<AudioSample> samples = new List<AudioSample>();
-
-		/// The samples given to play, oldest first (the latest 256).
-		public IList<AudioSample> Samples
-		{
-			get { return samples; }
-		}
-
 		public void Play(AudioSample sample)
 		{
-			if (samples.Count == MaxKeptSamples)
-			{
-				samples.RemoveAt(0);
-			}
-			samples.Add(sample);
+			UnityEngine.Debug.Log("GATPlayer: playing " + sample.Name);
 		}
 	}
 }
