@@ -107,6 +107,8 @@ public class MenuTests
 		Assert.Equal((1280, 800), (Screen.width, Screen.height));
 		JSON.Dictionary local = (JSON.Dictionary)JSON.LoadFromString(File.ReadAllText(Path.Combine(Host.PersistentDataPath, "local.json")));
 		Assert.Equal((1280, 800), (local.GetInt("screenWidth", 0), local.GetInt("screenHeight", 0)));
+		// The next start opens at that size.
+		Assert.Equal((1280, 800), new TestProgram.Again().ScreenSize);
 		// Back to the size the other tests click on.
 		resolution = TestProgram.Label("1280x800");
 		TestProgram.ClickAt(new Vector2(resolution.x - 123.0f, resolution.y), 300);

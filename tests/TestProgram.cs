@@ -227,6 +227,16 @@ static class TestProgram
 			}
 		}
 
+		// The window's size as this start opened it.
+		public (int, int) ScreenSize
+		{
+			get
+			{
+				Type screen = host.Assembly.GetType("UnityEngine.Screen");
+				return ((int) screen.GetProperty("width").GetValue(null), (int) screen.GetProperty("height").GetValue(null));
+			}
+		}
+
 		public List<string> Labels()
 		{
 			return ((List<string>) futile.GetMethod("DescribeLabels").Invoke(null, null)).ConvertAll(line => line.Split(' ', 3)[2]);
