@@ -25,8 +25,13 @@ public class GameTests
 	public void TheClockPausesAndSpeedsUpByKeysAndItsButtons()
 	{
 		Game game = TestProgram.StartLondon();
-		TestProgram.Run(400);
 		ClockWidget clock = game.HudScreen.ClockWidget;
+		// The clock shows once the first day is past noon (the game's clock starts on the music's next pulse).
+		for (int i = 0; i < 1200 && !clock.isVisible; i++)
+		{
+			TestProgram.Run(1);
+		}
+		TestProgram.Run(60);
 		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Mon") || label.EndsWith(" Tue"));
 		float normal = HoursIn(game, 60);
 		Assert.True(normal > 1.0f);
