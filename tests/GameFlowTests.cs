@@ -54,7 +54,7 @@ public class GameFlowTests
 		return game;
 	}
 
-	private static void RunUntil(System.Func<bool> condition, int maxFrames, System.Action everyHundred = null)
+	internal static void RunUntil(System.Func<bool> condition, int maxFrames, System.Action everyHundred = null)
 	{
 		for (int frame = 0; frame < maxFrames && !condition(); frame += 100)
 		{

@@ -27,10 +27,7 @@ public class GameTests
 		Game game = TestProgram.StartLondon();
 		ClockWidget clock = game.HudScreen.ClockWidget;
 		// The clock shows once the first day is past noon (the game's clock starts on the music's next pulse).
-		for (int i = 0; i < 1200 && !clock.isVisible; i++)
-		{
-			TestProgram.Run(1);
-		}
+		GameFlowTests.RunUntil(() => clock.isVisible, 1200);
 		TestProgram.Run(60);
 		Assert.Contains(Futile.DescribeLabels(), label => label.EndsWith(" Mon") || label.EndsWith(" Tue"));
 		float normal = HoursIn(game, 60);

@@ -67,10 +67,7 @@ public class MenuScreensTests
 		Game game = TestProgram.StartLondon();
 		TestProgram.Run(300);
 		TestProgram.Press(KeyCode.RightArrow, 2);
-		for (int i = 0; i < 3000 && game.City.Clock.DayOfTheWeek == 0; i++)
-		{
-			TestProgram.Run(1);
-		}
+		GameFlowTests.RunUntil(() => game.City.Clock.DayOfTheWeek != 0, 3000);
 		TestProgram.AtHome();   // leaves the game by its pause screen's exit to the menu, which archives it
 		Assert.False(Main.Instance.IsInGame);
 		Assert.Equal("london", Profile.Instance.LocalSavedGame.City.Definition.Id);

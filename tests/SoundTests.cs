@@ -10,10 +10,7 @@ public class SoundTests
 		ModelTests.DragLine(game, game.City.GetStation(0), game.City.GetStation(1));
 		TestProgram.Log.GetStringBuilder().Clear();
 
-		for (int i = 0; i < 60 && !(TestProgram.Log.ToString().Contains("GATPlayer: playing StationSpawn_") && TestProgram.Log.ToString().Contains("GATPlayer: playing TrainArrives")); i++)
-		{
-			TestProgram.Run(60);
-		}
+		GameFlowTests.RunUntil(() => TestProgram.Log.ToString().Contains("GATPlayer: playing StationSpawn_") && TestProgram.Log.ToString().Contains("GATPlayer: playing TrainArrives"), 3600);
 		Assert.Contains("GATPlayer: playing StationSpawn_", TestProgram.Log.ToString());
 		Assert.Contains("GATPlayer: playing TrainArrives", TestProgram.Log.ToString());
 	}
