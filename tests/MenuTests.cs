@@ -121,4 +121,18 @@ public class MenuTests
 		Assert.Equal(!colorblindMode, saved.IsColorblindModeOn);
 		Assert.True(saved.IsAudioOn && saved.IsAudioMinimal);
 	}
+
+	[Fact]
+	public void NightModeRepaintsTheMenuAtOnce()
+	{
+		TestProgram.AtHome();
+		TestProgram.Click("Options");
+		CircadianColor background = ThemeDatabase.Instance.MenuTheme.BackgroundColor;
+		bool nightMode = Profile.Instance.IsNightModeOn;
+		TestProgram.Click("Night mode");
+		Assert.Equal(nightMode ? background.DayColor : background.NightColor, (Color32)Futile.instance.camera.backgroundColor);
+		TestProgram.Click("Night mode");
+		Assert.Equal(nightMode ? background.NightColor : background.DayColor, (Color32)Futile.instance.camera.backgroundColor);
+		TestProgram.Back();
+	}
 }

@@ -78,13 +78,35 @@ public class Profile
 	public bool IsNightModeOn
 	{
 		get { return data.IsNightModeOn; }
-		set { data.IsNightModeOn = value; }
+		set
+		{
+			if (data.IsNightModeOn == value)
+			{
+				return;
+			}
+			data.IsNightModeOn = value;
+			if (Main.Instance != null)
+			{
+				Main.Instance.HandleThemeChanged();
+			}
+		}
 	}
 
 	public bool IsColorblindModeOn
 	{
 		get { return data.IsColorblindModeOn; }
-		set { data.IsColorblindModeOn = value; }
+		set
+		{
+			if (data.IsColorblindModeOn == value)
+			{
+				return;
+			}
+			data.IsColorblindModeOn = value;
+			if (Main.Instance != null)
+			{
+				Main.Instance.HandleThemeChanged();
+			}
+		}
 	}
 
 	public bool IsSkippingTransitions
