@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// One area of a city where stations spawn: its outline, the relative weight of a spawn in it, the days it is
-/// open (from StartDay to EndDay, -1 for no end) and the station types it may spawn (a mask of StationType).
+/// One area of a city where stations spawn: its outline and its spawn rules (StationSpawnDefinition: a station type,
+/// its weight, a maximum and the day it becomes active).
 /// </summary>
 public class CityAreaDefinition
 {
@@ -13,10 +14,7 @@ public class CityAreaDefinition
 
 	public FPath Path { get; private set; }
 	public Rect Bounds { get; private set; }
-	public float SpawnWeight { get; private set; }
-	public int StartDay { get; private set; }
-	public int EndDay { get; private set; }
-	public StationType StationTypes { get; private set; }
+	public List<StationSpawnDefinition> Spawns { get; private set; } = new List<StationSpawnDefinition>();
 
 	/// <summary>
 	/// Whether the point is inside the outline (a ray from it crosses the outline an odd number of times).
@@ -53,10 +51,8 @@ public class CityAreaDefinition
 	public bool ToStream(BinaryWriter writer)
 	{
 		Path.ToStream(writer);
-		writer.Write(SpawnWeight);
-		writer.Write(StartDay);
-		writer.Write(EndDay);
-		writer.Write((int)StationTypes);
+		writer.Write(Spawns.Count);
+		Spawns.ForEach(spawn => spawn.ToStream(writer));
 		return true;
 	}
 
@@ -64,17 +60,17 @@ public class CityAreaDefinition
 	{
 		CityAreaDefinition definition = new CityAreaDefinition();
 		definition.SetPath(FPath.FromStream(reader));
-		definition.SpawnWeight = reader.ReadSingle();
-		definition.StartDay = reader.ReadInt32();
-		definition.EndDay = reader.ReadInt32();
-		definition.StationTypes = (StationType)reader.ReadInt32();
+		int count = reader.ReadInt32();
+		for (int i = 0; i < count; i++)
+		{
+			definition.Spawns.Add(StationSpawnDefinition.FromStream(reader));
+		}
 		return definition;
 	}
 
 	/// <summary>
-	/// A city area of a UGC city.json: "points" (its outline, [x, y] each), and optionally "weight" (default 1),
-	/// "startDay" (default 0), "endDay" (default -1, no end) and "types" (station type names, "STANDARD" and
-	/// "SPECIAL" among them; default all).
+	/// A city area of a UGC city.json: "points" (its outline, [x, y] each) and "spawns" (its spawn rules, as
+	/// StationSpawnDefinition.FromUGC reads each).
 	/// </summary>
 	public static CityAreaDefinition FromUGC(JSON.Dictionary dictionary)
 	{
@@ -86,24 +82,10 @@ public class CityAreaDefinition
 		}
 		CityAreaDefinition definition = new CityAreaDefinition();
 		definition.SetPath(path);
-		definition.SpawnWeight = Mathf.Max(0.0f, dictionary.GetFloat("weight", 1.0f));
-		definition.StartDay = Mathf.Max(0, dictionary.GetInt("startDay", 0));
-		definition.EndDay = dictionary.GetInt("endDay", -1);
-		definition.StationTypes = StationType.STANDARD | StationType.SPECIAL;
-		JSON.Array typesArray = dictionary.GetArray("types");
-		if (typesArray != null)
+		JSON.Array spawnsArray = dictionary.GetArray("spawns");
+		for (int i = 0; spawnsArray != null && i < spawnsArray.Count; i++)
 		{
-			definition.StationTypes = StationType.NONE;
-			for (int i = 0; i < typesArray.Count; i++)
-			{
-				string typeName = typesArray.GetString(i);
-				StationType type = typeName != null ? global::StationTypes.Parse(typeName) : StationType.NONE;
-				if (type == StationType.NONE)
-				{
-					Metro.Debug.Log("CityAreaDefinition.FromUGC: {0} is not a valid station type.", typeName);
-				}
-				definition.StationTypes |= type;
-			}
+			definition.Spawns.Add(StationSpawnDefinition.FromUGC(spawnsArray.GetDictionary(i)));
 		}
 		return definition;
 	}

@@ -3,10 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// One area of a city where the CityPlanner spawns stations. It lays a grid of candidate positions over its
-/// definition's shape; for a spawn it keeps those that are on land, in view at the spawn time and clear of every
-/// station's zone (its DMZ: the station separation around it). When none is
+/// definition's shape; for a spawn it keeps those that are on land, in the playable area at the spawn time and
+/// clear of every station's zone (its DMZ: the station separation around it). When none is
 /// clear, the candidate furthest from any station is its fallback position. Its weight and the station types it may
-/// spawn come from its definition, by day.
+/// spawn come from its definition's spawn rules (StationSpawnDefinition), by day.
 /// </summary>
 public class CityArea
 {
@@ -81,9 +81,9 @@ public class CityArea
 	// Positions
 
 	/// <summary>
-	/// Finds the positions where a station can spawn at the given time, and returns how many there are. In the
-	/// centre, only the middle of the view counts; with the fallback, positions out of view count too. Also finds
-	/// the fallback position.
+	/// Finds the positions where a station can spawn at the given time, and returns how many there are: in the
+	/// city's playable area (in the centre, its middle), out of the clock's and the pause button's corners; with the
+	/// fallback, positions out of the playable area count too. Also finds the fallback position.
 	/// </summary>
 	public int FilterPositions(City city, bool inCentre, float spawnTime, bool useFallback)
 	{
@@ -103,17 +103,14 @@ public class CityArea
 			}
 		}
 
-		Rect view = city.Game != null ? city.Game.GetSafeVisibleArea(spawnTime) : city.GetSafeVisibleArea(city.Zoom);
-		if (inCentre)
-		{
-			view = new Rect(view.center.x - view.width * 0.25f, view.center.y - view.height * 0.25f,
-				view.width * 0.5f, view.height * 0.5f);
-		}
+		Rect view = inCentre ? city.GetCentrePlayableArea(spawnTime) : city.GetPlayableArea(spawnTime);
+		Rect clockArea = city.GetClockArea(spawnTime);
+		Rect pauseArea = city.GetPauseArea(spawnTime);
 
 		for (int i = 0; i < landPositions.Count; i++)
 		{
 			Vector2 position = landPositions[i];
-			if (!useFallback && !view.Contains(position))
+			if ((!useFallback && !view.Contains(position)) || clockArea.Contains(position) || pauseArea.Contains(position))
 			{
 				continue;
 			}
@@ -164,30 +161,46 @@ public class CityArea
 	// Weights and types
 
 	/// <summary>
-	/// The relative chance that a station spawning on a day spawns in this area: the definition's weight while the
-	/// area is open (from its start day to its end day), nothing otherwise.
+	/// The relative chance that a station of the type spawning on the day spawns in this area: the weights of the
+	/// spawn rules that count for it.
 	/// </summary>
 	public float StationSpawnWeight(StationType type, int day)
 	{
-		return IsOpen(day) ? definition.SpawnWeight : 0.0f;
+		float weight = 0.0f;
+		foreach (StationSpawnDefinition spawn in definition.Spawns)
+		{
+			if (Counts(spawn, type, day))
+			{
+				weight += spawn.Weight;
+			}
+		}
+		return weight;
 	}
 
 	public bool CanSpawnStationOfType(StationType type, int day)
 	{
-		return IsOpen(day) && (definition.StationTypes & type) != StationType.NONE;
+		return definition.Spawns.Exists(spawn => Counts(spawn, type, day) && !IsMaximumReached(spawn));
 	}
 
 	/// <summary>
-	/// Whether the area will not spawn a station of the type on the day or later.
+	/// Whether the area will not spawn a station of the type on the day or later: no rule has the type, or each
+	/// that has it has reached its maximum.
 	/// </summary>
 	public bool NeverSpawnStationsOfType(StationType type, int day)
 	{
-		return (definition.StationTypes & type) == StationType.NONE || (definition.EndDay >= 0 && day > definition.EndDay);
+		return definition.Spawns.TrueForAll(spawn => (spawn.Type & type) == StationType.NONE || IsMaximumReached(spawn));
 	}
 
-	private bool IsOpen(int day)
+	// A rule counts for a type when its type (STANDARD and SPECIAL are masks) includes it and its active day has come.
+	private static bool Counts(StationSpawnDefinition spawn, StationType type, int day)
 	{
-		return day >= definition.StartDay && (definition.EndDay < 0 || day <= definition.EndDay);
+		return (spawn.Type & type) != StationType.NONE && day >= spawn.ActiveDay;
+	}
+
+	// Whether the area's stations of the rule's type have reached its maximum (-1: none).
+	private bool IsMaximumReached(StationSpawnDefinition spawn)
+	{
+		return spawn.Maximum >= 0 && stations.FindAll(station => (station.Type & spawn.Type) != StationType.NONE).Count >= spawn.Maximum;
 	}
 
 	// Stations
