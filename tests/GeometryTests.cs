@@ -39,7 +39,7 @@ public class GeometryTests
 
 		Assert.Equal(0, geo.indices.Length % 3);
 		Assert.Equal(4.0f, Area(geo), 3);
-		Assert.Equal(new Rect(-1, 1, 2, 2), geo.rect);
+		Assert.Equal(new Rect(-1, -1, 2, 2), geo.rect);
 	}
 
 	[Fact]

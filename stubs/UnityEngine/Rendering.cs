@@ -22,7 +22,8 @@ namespace UnityEngine
 {
 	public enum MeshTopology
 	{
-		Triangles = 0
+		Triangles = 0,
+		Quads = 2
 	}
 
 	public enum TextureFormat
