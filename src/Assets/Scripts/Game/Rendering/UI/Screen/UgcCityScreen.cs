@@ -569,7 +569,7 @@ public class UgcCityScreen : MenuScreen, ILocalized, IGameModeListener
                 if (!city.IsDisabled)
                 {
                     CityButton cityButton = cityPanel.AddCityButton(city, OnCity);
-                    cityButton.SetPosition(LocalToButtonPosition(cityPosition[i]));
+                    cityButton.SetPosition(LocalToButtonPosition(cityPosition[cityButtons.Count]));
 
                     cityButton.IsEnabled = false;     // Disable all tween buttons by default
                     cityButtons.Add(cityButton);
