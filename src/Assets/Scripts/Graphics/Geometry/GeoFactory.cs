@@ -373,6 +373,7 @@ public partial class GeoFactory
 
         return new FInstancedGeoSprite(downloadGifGeo, partitionId == -1 ? Main.Instance.Scene.MenuDetailPartitionId : partitionId, 1)
         {
+            scale = size * 0.45f,
             color = fillColor
         };
     }
