@@ -126,25 +126,6 @@ public class NewAssetScreen : BlurredInGameScreen
 		
 		assetChoiceCount = subjectGame.PendingAssetCount;
 		ConfigureLocomotiveChoices( subjectGame.PendingLocomotiveCount );
-		
-		
-		if ( locomotiveChoiceCount > 0 ) {
-			BuildLocomotivePanel();
-		}
-		else {
-			if (subjectGame.City.Definition.IsUgc && subjectGame.City.Definition.CustomUpgradeDefinitions != null)
-			{
-				//start at panel index 1 because 0 is reserved for locomotive
-				for (int i = 1; i < subjectGame.City.Definition.CustomUpgradeDefinitions.Count; i++)
-				{
-					BuildCustomAssetsPanel(i);
-				}
-			}
-			else
-			{
-				BuildAssetsPanel();
-			}
-		}
 
 		if (subjectGame.ForcedAssets != null)
 		{
@@ -165,6 +146,26 @@ public class NewAssetScreen : BlurredInGameScreen
 			}
 			subjectGame.ForcedAssets = null;
 		}
+		
+		
+		if ( locomotiveChoiceCount > 0 ) {
+			BuildLocomotivePanel();
+		}
+		else {
+			if (subjectGame.City.Definition.IsUgc && subjectGame.City.Definition.CustomUpgradeDefinitions != null)
+			{
+				//start at panel index 1 because 0 is reserved for locomotive
+				if (subjectGame.City.Definition.CustomUpgradeDefinitions.Count > 1)
+				{
+					BuildCustomAssetsPanel(1);
+				}
+			}
+			else
+			{
+				BuildAssetsPanel();
+			}
+		}
+
 	}
 	
 	public override void HandleTransitionOut(UI.Screen nextScreen) {
