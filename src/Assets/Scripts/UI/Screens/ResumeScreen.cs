@@ -416,7 +416,7 @@ public class ResumeScreen : MenuScreen, ILocalized
 
     public override void HandleTransitionedIn()
     {
-        if (this.scrollPanel != null)
+        if (this.scrollPanel != null && this.resumeGameButtons.Count > 0)
         {
             this.scrollPanel.SetTouchCoordinates(
                 this.resumeGameButtons[0].LocalToGlobal(new Vector2(0, 0)),
