@@ -238,7 +238,7 @@ public class GameFlowTests
 		// The graph's points are its dots; the mouse over the last one tells that day's figure.
 		List<FNode> dots = Enumerable.Range(0, graph.GetChildCount()).Select(graph.GetChildAt).Where(node => node is FInstancedGeoSprite).ToList();
 		dots.RemoveAt(dots.Count - 1);
-		Assert.Equal(days - 1, dots.Count);
+		Assert.Equal(days, dots.Count);
 		FNode last = dots.OrderBy(dot => dot.x).Last();
 		Vector2 at = TestProgram.OnScreen(last);
 		Host.SetMouse(at.x, at.y, null);
