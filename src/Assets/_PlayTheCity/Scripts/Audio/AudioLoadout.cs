@@ -37,8 +37,8 @@ public class AudioLoadout
 		JSON.Dictionary peepPulse = dictionary.GetDictionary("peepPulse");
 		if (peepPulse != null)
 		{
-			peepPulseStepCount = peepPulse.GetInt("steps", DefaultPeepPulseStepCount);
-			peepPulseRhythm = peepPulse.GetInt("rhythm", DefaultPeepPulseRhythm);
+			peepPulseStepCount = peepPulse.GetInt("steps", 0);
+			peepPulseRhythm = peepPulse.GetInt("rhythm", 0);
 		}
 
 		JSON.Dictionary timings = dictionary.GetDictionary("noteTimings");
