@@ -47,6 +47,7 @@ public partial class AudioSystem
 	{
 		isRunning = true;
 		nextPulseTime = -1.0;
+		pulseCount = 0;
 	}
 
 	public void Stop()
