@@ -155,7 +155,7 @@ public class GameCenterChinaPlatform : GameCenterPlatform
             var msgParts = msg.Split('+');
             string userId = msgParts[0]; //real-name UUID, if it's a logged-in user.
             AntiAddictionUserType userType = (AntiAddictionUserType) int.Parse(msgParts[1]);
-            string failReason = msgParts[2]; //test automatic landing error reasons (the player is a registered player to log in, not a registered player will not have this field.)
+            string failReason = msgParts.Length > 2 ? msgParts[2] : string.Empty; //test automatic landing error reasons (the player is a registered player to log in, not a registered player will not have this field.)
 
             // Don't login an aaProfile we are already logged in
             AaProfileData duplicateAaProfile = null;
