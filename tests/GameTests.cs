@@ -83,6 +83,8 @@ public class GameTests
 		TestProgram.Run(90);
 		Assert.Equal(GameScreen.None, game.Screen);
 		Assert.True(game.City.Clock.GetAbsoluteHour(0.0f) < hour);
+		// The timelapse's city, made anew, stays silent as the first one did.
+		Assert.False(game.Movie.RenderCity.IsSchedulingAudioEvents);
 
 		// Exit to the menu archives the game; Home's Resume plays it on.
 		TestProgram.Run(300);
