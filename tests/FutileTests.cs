@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The touch dispatch: the player's mouse, turned into touches by Futile, reaches a first-commit touchable.
+// The touch dispatch: the player's mouse, turned into touches by Futile, reaches one of the game's touchables (a UI.ScrollPanel).
 public class FutileTests
 {
 	[Fact]

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The part of GeoFactory that its callers use and no other fragment holds: the constructor that builds the
-/// shared geometry (unit shapes, padlocks, shouts, VCR and asset icons), the caches, and the icons that have
-/// no drawing in the code, which get the plainest geometry that stands for them.
+/// GeoFactory's constructor, which builds the shared geometry (unit shapes, padlocks, shouts, VCR and asset
+/// icons), its caches, and the icons that have no drawing in the code, which get the plainest geometry that
+/// stands for them.
 /// </summary>
 public partial class GeoFactory
 {
