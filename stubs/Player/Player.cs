@@ -101,7 +101,7 @@ public static class Player
 			case "down":
 			case "move":
 			case "up":
-				bool? pressed = words[1] == "move" ? (bool?) null : words[1] == "down";
+				bool? pressed = words[1] == "move" ? null : words[1] == "down";
 				Host.SetMouse(float.Parse(words[2]), float.Parse(words[3]), pressed);
 				break;
 			case "key":

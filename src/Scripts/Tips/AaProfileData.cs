@@ -28,7 +28,7 @@ public class AaProfileData
 
 	public Color ProfileColor
 	{
-		get { return (Color32)UI.Constants.PROFILE_COLORS[ProfileColorIndex]; }
+		get { return UI.Constants.PROFILE_COLORS[ProfileColorIndex]; }
 	}
 
 	public void UpdateLastPlayedTimestamp()

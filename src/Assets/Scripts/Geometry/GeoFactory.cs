@@ -95,8 +95,7 @@ public partial class GeoFactory {
 
 			case AssetType.Tram:
 
-				FGeo geo_Tram = FGeo.FromStream(reader);
-				return geo_Tram;
+				return FGeo.FromStream(reader);
 
 			case AssetType.Locomotive:
 
@@ -198,13 +197,11 @@ public partial class GeoFactory {
 
 			case AssetType.Carriage:
 
-				FGeo geo_Carriage = FGeo.FromStream(reader);
-				return geo_Carriage;
+				return FGeo.FromStream(reader);
 
 			case AssetType.Line:
 
-				FGeo geo_Line = FGeo.FromStream(reader);
-				return geo_Line;
+				return FGeo.FromStream(reader);
 
 			case AssetType.Crossing:
 
@@ -303,13 +300,11 @@ public partial class GeoFactory {
 
 			case AssetType.Bridge:
 
-				FGeo geo_Bridge = FGeo.FromStream(reader);
-				return geo_Bridge;
+				return FGeo.FromStream(reader);
 
 			case AssetType.Interchange:
 
-				FGeo geo_Interchange = FGeo.FromStream(reader);
-				return geo_Interchange;
+				return FGeo.FromStream(reader);
 
 		}
 		return null;

@@ -14,7 +14,7 @@ public static class Vector2Extensions
 	// offset the way a Futile node rotated by node.rotation, clockwise, turns its children).
 	public static Vector2 GetRotatedVector(this Vector2 vector, float degrees)
 	{
-		float radians = degrees * (float)System.Math.PI / 180.0f;
+		float radians = degrees * Mathf.PI / 180.0f;
 		float cos = Mathf.Cos(radians);
 		float sin = Mathf.Sin(radians);
 		return new Vector2(vector.x * cos - vector.y * sin, vector.x * sin + vector.y * cos);

@@ -770,9 +770,7 @@ public class ProfileSelectScreen : MenuScreen, ILocalized
 
     private Vector2 LocalToButtonPosition(Vector2 localPosition)
     {
-        Vector2 result = ((localPosition) - Position).GetRotatedVector(Rotation) / Scale;
-
-        return result;
+        return ((localPosition) - Position).GetRotatedVector(Rotation) / Scale;
     }
 
     private Vector2 LocalToButtonDisplacement(Vector2 localDisplacement)
