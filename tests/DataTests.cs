@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 // The game's data loads through its own loaders from the files shipped in src/Resources.
@@ -54,5 +55,25 @@ public class DataTests
 		Assert.True(AchievementDatabase.Instance.ContainsAchievement("london1"));
 		Assert.Equal(AchievementType.Score, AchievementDatabase.Instance["london1"].Type);
 		Assert.Equal(300, AchievementDatabase.Instance["london1"].Score);
+	}
+
+	[Fact]
+	public void AStationLineAndUpgradeReadBackFromTheirStreamWithAllTheyHold()
+	{
+		// As a built-in city's binary holds its stations and upgrades.
+		MemoryStream stream = new MemoryStream();
+		BinaryWriter writer = new BinaryWriter(stream);
+		StationDefinition.FromJSON((JSON.Dictionary)JSON.LoadFromString(
+			"{\"tag\": \"a\", \"type\": \"CIRCLE\", \"interchange\": true, \"invincible\": true}")).ToStream(writer);
+		LineDefinition.FromUGC(0, (JSON.Dictionary)JSON.LoadFromString("{\"loop\": true, \"links\": []}"), null, false).ToStream(writer);
+		UpgradeDefinition.FromJSON((JSON.Dictionary)JSON.LoadFromString("{\"type\": \"Line\", \"maxWeek\": 3}")).ToStream(writer);
+
+		stream.Position = 0;
+		BinaryReader reader = new BinaryReader(stream);
+		StationDefinition station = StationDefinition.FromStream(reader);
+		Assert.True(station.IsInterchange);
+		Assert.True(station.IsInvincible);
+		Assert.True(LineDefinition.FromStream(reader).IsLoop);
+		Assert.Equal(3, UpgradeDefinition.FromStream(reader).MaxWeek);
 	}
 }

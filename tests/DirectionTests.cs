@@ -22,5 +22,7 @@ public class DirectionTests
 		Assert.Equal(2, Direction.Difference(CardinalDirection.NORTHWEST, CardinalDirection.NORTHEAST));
 		Assert.Equal(CardinalDirection.NORTH, Direction.Average(CardinalDirection.NORTHWEST, CardinalDirection.NORTHEAST));
 		Assert.Equal(90.0f, Direction.ToDegrees(CardinalDirection.SOUTH));
+		// Off a surface facing west, a direction east bounces back.
+		Assert.Equal(CardinalDirection.WEST, Direction.Reflect(CardinalDirection.EAST, CardinalDirection.WEST));
 	}
 }

@@ -161,4 +161,21 @@ public class LineTests
 		Assert.Equal(new[] { Circle, Triangle }, Stations(line));
 		Assert.False(square.IsOnLine(line));
 	}
+
+	[Fact]
+	public void AStationChangeOnlyTriedLeavesTheStopsPlatform()
+	{
+		// Two lines from the circle to the triangle share their stops' directions: the second's stand on platforms.
+		Game game = StartLondon(out Station circle, out Station triangle, out Station square);
+		Drag(game, circle.Position, triangle.Position);
+		Drag(game, circle.Position, triangle.Position);
+		LinkStop end = game.City.GetLine(1).FirstActiveLink.End;
+		int platform = end.Platform;
+		Assert.NotEqual(0, platform);
+
+		// LineBuilder tries the square this way before it takes it.
+		Assert.True(end.PseudoStationSet(square));
+		Assert.Same(triangle, end.Station);
+		Assert.Equal(platform, end.Platform);
+	}
 }
