@@ -44,9 +44,12 @@ public class GameFlowTests
 		TestProgram.Drag(path.Select(s => At(game, s)).ToArray());
 	}
 
-	// A London game whose clock runs fast (the Right arrow, once the clock has started).
+	// A London game whose clock runs fast (the Right arrow, once the clock has started). Its random numbers are seeded,
+	// so its stations spawn the same way each run: the tests' plain play loses some games before the week's end.
 	private static Game StartLondonFast()
 	{
+		TestProgram.AtHome();
+		Random.InitState(7);
 		Game game = TestProgram.StartLondon();
 		TestProgram.Run(300);
 		TestProgram.Press(KeyCode.RightArrow, 2);
