@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 // A city's areas, where its planner spawns the stations: where they may stand, and which stations each spawns by day.
@@ -8,11 +7,7 @@ public class CityTests
 	[Fact]
 	public void StationsSpawnInThePlayableAreaOutOfTheClocksCorner()
 	{
-		TestProgram.AtHome();
-		Random.InitState(7);
-		Game game = TestProgram.StartLondon();
-		TestProgram.Run(300);
-		TestProgram.Press(KeyCode.RightArrow, 2);
+		Game game = GameFlowTests.StartLondonFast();
 		GameFlowTests.RunUntil(() => game.City.Clock.Day >= 4, 4000);
 
 		City city = game.City;

@@ -46,7 +46,7 @@ public class GameFlowTests
 
 	// A London game whose clock runs fast (the Right arrow, once the clock has started). Its random numbers are seeded,
 	// so its stations spawn the same way each run: the tests' plain play loses some games before the week's end.
-	private static Game StartLondonFast()
+	internal static Game StartLondonFast()
 	{
 		TestProgram.AtHome();
 		Random.InitState(7);
