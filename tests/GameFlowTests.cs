@@ -70,6 +70,11 @@ public class GameFlowTests
 		Assert.True(condition());
 	}
 
+	private static ExtendLineTip ExtendTip(Game game)
+	{
+		return TestProgram.Child<ExtendLineTip>(game.City.CityLayer.MessageLayer, tip => true);
+	}
+
 	// The game that Main's controller runs (Main names it nowhere public).
 	private static Game CurrentGame()
 	{
@@ -142,14 +147,21 @@ public class GameFlowTests
 		Assert.Equal(3, game.City.StationCount);
 		Assert.DoesNotContain("Drag from a station to\\nstart a line.", TestProgram.Labels());
 
-		// The extend tip drags from the line's free end to the square, with both its texts.
+		// The extend tip drags from the line's free end to the square, its second time with both its texts. The line's
+		// end at the circle, picked up and put back as that tip starts, gets the line a new one: the tip lands all the same.
+		Line line = game.City.GetLine(0);
+		Terminator end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
+		RunUntil(() => ExtendTip(game) != null, 1800);
+		ExtendLineTip first = ExtendTip(game);
+		RunUntil(() => ExtendTip(game) != null && ExtendTip(game) != first, 1800);
+		TestProgram.Drag(new[] { At(game, end.HandleCentre), At(game, end.HandleCentre + new Vector2(-30, 0)), At(game, end.HandleCentre) }, 5);
+		Assert.DoesNotContain(end, new[] { line.GetTerminator(0), line.GetTerminator(1) });
 		RunUntil(() => TestProgram.Labels().Contains("Release on a station\\nto connect it."), 1800);
 		Assert.Contains("Drag the end of a line\\nto extend it.", TestProgram.Labels());
 
 		// The line's end at the circle, dragged out and round to the square: the line takes it, the tip goes, the
 		// HUD's assets show and stations spawn by themselves again.
-		Line line = game.City.GetLine(0);
-		Terminator end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
+		end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
 		TestProgram.Drag(new[] { At(game, end.HandleCentre), At(game, new Vector2(-200, -100)), At(game, game.City.GetStationById(2)) });
 		TestProgram.Run(120);
 		Assert.True(game.City.GetStationById(2).IsConnectedToLine(line));

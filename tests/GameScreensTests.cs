@@ -66,6 +66,9 @@ public class GameScreensTests
 	[Fact]
 	public void PhotoAndGifScreensSaveIntoTheDataFolder()
 	{
+		// Seeded, so that the stations the days' drags reach come the same each run.
+		TestProgram.AtHome();
+		UnityEngine.Random.InitState(7);
 		Game game = TestProgram.StartLondon();
 		TestProgram.Run(300);
 

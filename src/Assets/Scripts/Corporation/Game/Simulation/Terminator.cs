@@ -39,13 +39,14 @@ public class Terminator : Link, ITouchable
 		}
 	}
 
-	// Where the handle the player grabs is: the free end of the stub.
+	// Where the handle the player grabs is: the free end of the stub (still answered once the line has replaced the
+	// terminator, as a tip started on it asks when its touch lands).
 	public Vector2 HandleCentre
 	{
 		get
 		{
 			LinkStop anchoredStop = AnchoredStop;
-			return anchoredStop == null ? Start.Position : anchoredStop.OtherStop.Position;
+			return anchoredStop == null ? Start.Position : GetStop(1 - anchoredStop.Index).Position;
 		}
 	}
 
