@@ -150,7 +150,8 @@ public class GameFlowTests
 		// The extend tip drags from the line's free end to the square, its second time with both its texts. The line's
 		// end at the circle, picked up and put back as that tip starts, gets the line a new one: the tip lands all the same.
 		Line line = game.City.GetLine(0);
-		Terminator end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
+		Terminator CircleEnd() => line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
+		Terminator end = CircleEnd();
 		RunUntil(() => ExtendTip(game) != null, 1800);
 		ExtendLineTip first = ExtendTip(game);
 		RunUntil(() => ExtendTip(game) != null && ExtendTip(game) != first, 1800);
@@ -161,7 +162,7 @@ public class GameFlowTests
 
 		// The line's end at the circle, dragged out and round to the square: the line takes it, the tip goes, the
 		// HUD's assets show and stations spawn by themselves again.
-		end = line.GetTerminator(0).AnchoredStop.Station == game.City.GetStationById(0) ? line.GetTerminator(0) : line.GetTerminator(1);
+		end = CircleEnd();
 		TestProgram.Drag(new[] { At(game, end.HandleCentre), At(game, new Vector2(-200, -100)), At(game, game.City.GetStationById(2)) });
 		TestProgram.Run(120);
 		Assert.True(game.City.GetStationById(2).IsConnectedToLine(line));
